@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class BasculaDraggable : MenuItemDraggable
+{
+
+	private int statusCamera;
+	private GameObject myGameObject;
+	private UI2DSprite myUI2DSprite;
+	private GameObject uiRoot;
+	private UIRootScene2 uiRoot2;
+	private GameObject bascula;
+
+	
+	protected override void Start ()
+	{
+		uiRoot = GameObject.Find ("UI Root");
+		
+		uiRoot2 = uiRoot.GetComponent<UIRootScene2> ();
+		
+		bascula = GameObject.Find ("m_bascula");
+		
+		// The camera status is read once here, so ActivarBascula toggles against the value from
+		// Start.
+		statusCamera = uiRoot2.statusCamera;
+		
+		myGameObject = gameObject;
+		myUI2DSprite = myGameObject.GetComponent<UI2DSprite> ();
+		
+		base.Start ();
+	}
+	
+	
+	protected override void OnDragDropRelease (GameObject surface)
+	{
+		// The sprite is shown again before the base class handles the drop.
+		myUI2DSprite.enabled = true;
+		
+		base.OnDragDropRelease (surface);
+	}
+	
+	public void forceOnDragRelease (GameObject surface)
+	{
+		OnDragDropRelease (surface);
+	}
+	
+	/// <summary>
+	/// Switches the camera to status 3, or to 0 if the status read at Start was already 3, then
+	/// plays Hide.
+	/// </summary>
+	public void ActivarBascula ()
+	{
+		uiRoot2.hideAll ();
+		
+
+		if (statusCamera != 3) {
+			uiRoot2.setStatusCamera (3);
+		} else {
+			uiRoot2.setStatusCamera (0);
+		}
+		
+		myGameObject.GetComponent<Animator> ().Play ("Hide");
+	}
+	
+}

@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class EcografiaDraggable : MenuItemDraggable
+{
+	
+	private int statusCamera;
+	private GameObject myGameObject;
+	private UI2DSprite myUI2DSprite;
+	private GameObject uiRoot;
+	private UIRootScene2 uiRoot2;
+	private GameObject ecografo;
+	
+	
+	protected override void Start ()
+	{
+		uiRoot = GameObject.Find ("UI Root");
+		
+		uiRoot2 = uiRoot.GetComponent<UIRootScene2> ();
+		
+		ecografo = GameObject.Find ("m_ecografo");
+		
+		// The camera status is read once here, so ActivarEcografo toggles against the value from
+		// Start.
+		statusCamera = uiRoot2.statusCamera;
+		
+		myGameObject = gameObject;
+		myUI2DSprite = myGameObject.GetComponent<UI2DSprite> ();
+		
+		base.Start ();
+	}
+	
+	
+	protected override void OnDragDropRelease (GameObject surface)
+	{
+		// The sprite is shown again before the base class handles the drop.
+		myUI2DSprite.enabled = true;
+		
+		base.OnDragDropRelease (surface);
+	}
+	
+	public void forceOnDragRelease (GameObject surface)
+	{
+		OnDragDropRelease (surface);
+	}
+	
+	/// <summary>
+	/// Switches the camera to status 1, or to 0 if the status read at Start was already 1, then
+	/// plays Hide.
+	/// </summary>
+	public void ActivarEcografo ()
+	{
+		Debug.Log("Inicia Entrada");
+		uiRoot2.hideAll ();
+		
+		if (statusCamera != 1) {
+			uiRoot2.setStatusCamera (1);
+		} else {
+			uiRoot2.setStatusCamera (0);
+		}
+		
+		myGameObject.GetComponent<Animator> ().Play ("Hide");
+	}
+}

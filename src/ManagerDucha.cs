@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class ManagerDucha : MonoBehaviour {
+
+    private Animator animatorBebe;
+
+	// Use this for initialization
+	void Start () {        
+        // Only the first baby found by tag is used.
+        animatorBebe = GameObject.FindWithTag("nino_negro").GetComponent<Animator>();
+	}
+	void OnCollisionEnter(Collision collision) {       
+        
+        string nombre =   collision.gameObject.tag;
+        if (nombre == "suciedad")
+        {
+            // Cleaning dirt makes a crying or angry baby smile.
+            if (this.animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_negro_llora") || this.animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_enfadado"))
+            {
+                this.animatorBebe.Play("bebe_sonrie");
+            }
+            ManagerSuciedad suciedad = collision.gameObject.GetComponent<ManagerSuciedad>();
+            suciedad.cleanSuciedad();                     
+        }
+        else if (nombre == "agua")          
+        {
+            
+            ManagerAgua agua = collision.gameObject.GetComponent<ManagerAgua>();
+            agua.mojar();
+        }
+        else if (nombre == "jabon")
+        {                  
+            Destroy(collision.gameObject);
+        }
+        
+    }
+}

@@ -1,0 +1,109 @@
+using UnityEngine;
+
+public class PurchaseProomotionImage : MonoBehaviour {
+
+	public string id;
+	private UIManager uiManager;
+
+	private bool buyingInApp = false;
+
+	public GameObject fill;
+
+	void Start () {
+
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void purchaseId(){
+		
+		UIManager.showLodingView();
+
+		if ((!buyingInApp)) {
+			IAP.purchaseNonconsumableProduct (id, (didSucceed, error) => {
+				
+				Debug.Log ("purchasing product " + id + " result: " + didSucceed);
+				
+				if (!didSucceed) {
+					
+					UIManager.destroyLoading();
+					OnTransactionFailed ();
+					
+					Debug.Log ("purchase error: " + error);
+				} else {
+					UIManager.destroyLoading();
+					PlayerPrefs.SetInt (id, 1);
+					OnTransactionCompleted (id);
+				}
+			});
+			buyingInApp = true;
+		}
+
+
+		
+	}
+
+	private void showPopUpInfo (string textInfo)
+	{
+		
+		if (GameObject.FindWithTag ("popUpInfo") == null) {
+			
+			UIManager uiManager = GameObject.Find ("UI Root").GetComponent<UIManager> ();
+			uiManager.instanciatePopUp ("popUpInfo", textInfo);
+			
+		} else {
+			
+			Debug.Log ("popUp Lanzado!!!");
+			
+		}
+		
+	}
+
+	private void OnTransactionFailed ()
+	{
+		Debug.Log ("*** OnTransactionFailed");
+
+	
+		touchCancel ();
+		
+		showPopUpInfo (LocalizationManager.getInstance ().GetText ("purcharse_failed"));
+		
+		buyingInApp = false;
+	}
+	
+	private void OnTransactionCompleted (string args)
+	{
+		Debug.Log ("*** OnTransactionCompleted");
+		
+		if (args != null) {
+			
+			IAPProduct product = UIManager.GetProduct (args);
+			
+			buyingInApp = false;
+			UIManager uiManager = GameObject.Find ("UI Root").GetComponent<UIManager> ();
+			if (product != null) {
+				uiManager.purcharseDone (product.productId);
+			}
+		} else {
+			UIManager uiManager = GameObject.Find ("UI Root").GetComponent<UIManager> ();
+			uiManager.purcharseDone (id);
+		}
+		
+		touchCancel ();
+		
+		showPopUpInfo (LocalizationManager.getInstance ().GetText ("purcharse_done"));
+		
+	}
+
+	public void touchCancel(){
+		this.gameObject.SetActive(false);
+		fill.gameObject.SetActive(false);
+	}
+
+
+
+}

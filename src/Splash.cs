@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Splash : MonoBehaviour {
+	
+	public UIManager managerRoot;
+	
+	private void finishFadeOut() {
+		
+		Application.LoadLevel (1);
+		
+	}
+}
