@@ -19,8 +19,8 @@ public class ManagerPlato : MonoBehaviour
         if (col == "batidora_cuchara" || col == "papilla_cuchara")
         {
             CucharaDraggable cuchara = collision.gameObject.GetComponent<CucharaDraggable>();
-            // Only a full spoon empties; changeStatus runs before the plate shrinks.
-            if (cuchara.status == CucharaDraggable.Status.LLENA)
+            // Only an empty spoon fills; changeStatus runs before the plate shrinks.
+            if (cuchara.status == CucharaDraggable.typeStatus.empty)
             {
                 cuchara.changeStatus();
                 reducirComidaPlato();

@@ -54,7 +54,7 @@ public class PopUpMenuPrin : MonoBehaviour
 		}
 		
 		
-		IEnumerator closePopUp =  AnimatorUtils.PlayAnimationAndCallMeWhenFinish(animator, "MenuPop_Out", OnFinishAnimation);
+		IEnumerator closePopUp =  animator.Play("MenuPop_Out", OnFinishAnimation);
 		stoppable = closePopUp.MakeStoppable();
 		
 		StartCoroutine(stoppable);

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using P31.RestKit;
 using System.Net;
 
 

@@ -1,0 +1,7 @@
+public enum AnalyticsCharacterType
+{
+	HOME,
+	PENNY,
+	ALISON,
+	CLAIRE
+}

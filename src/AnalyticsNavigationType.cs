@@ -1,0 +1,8 @@
+public enum AnalyticsNavigationType
+{
+	AD,
+	BTN,
+	CrossPopUp,
+	OFFER,
+	STORE
+}

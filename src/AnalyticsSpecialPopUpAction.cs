@@ -1,0 +1,6 @@
+public enum AnalyticsSpecialPopUpAction
+{
+	VIEW,
+	CLICK,
+	IGNORE
+}

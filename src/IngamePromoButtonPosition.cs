@@ -1,0 +1,6 @@
+public enum IngamePromoButtonPosition
+{
+	HOME,
+	ACTIVITY,
+	TOP_LEFT
+}

@@ -1,0 +1,6 @@
+public enum InternetCheckMode
+{
+	NONE,
+	IP,
+	URL
+}

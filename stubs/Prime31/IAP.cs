@@ -1,0 +1,67 @@
+// Stands in for Prime31's IAP Combo class IAP (one billing API over Google Play and the App Store).
+// The store answers unpaid: product data for the skus asked, every purchase refused, nothing to
+// restore. Only a test's own call changes that, through AcceptPurchases and OwnedProducts.
+// Answers arrive on a later frame through GoogleIABManager, as the store's answers do.
+using System;
+using System.Collections.Generic;
+using Prime31;
+
+public class IAP
+{
+	public const string REFUSAL = "Purchase refused: the store stand-in takes no payment";
+
+	// Host-facing: product ids whose purchase a test allows (none by default).
+	public static List<string> AcceptPurchases = new List<string>();
+	// Host-facing: product ids that restoreCompletedTransactions reports (none by default).
+	public static List<string> OwnedProducts = new List<string>();
+	// Host-facing: every product id that the game asked to buy, in order.
+	public static List<string> PurchasesAsked = new List<string>();
+
+	// Host-facing: back to a store that refuses everything and owns nothing.
+	public static void Reset()
+	{
+		AcceptPurchases.Clear();
+		OwnedProducts.Clear();
+		PurchasesAsked.Clear();
+	}
+
+	public static void init(string androidPublicKey)
+	{
+	}
+
+	public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
+	{
+		List<IAPProduct> products = new List<IAPProduct>();
+
+		if (androidSkus != null)
+		{
+			foreach (string sku in androidSkus)
+			{
+				products.Add(new IAPProduct(sku, sku, "0,99 €"));
+			}
+		}
+
+		GoogleIABManager.Answer(() => completionHandler(products));
+	}
+
+	public static void purchaseNonconsumableProduct(string productId, Action<bool, string> completionHandler)
+	{
+		PurchasesAsked.Add(productId);
+
+		bool accepted = AcceptPurchases.Contains(productId);
+
+		GoogleIABManager.Answer(() => completionHandler(accepted, accepted ? null : REFUSAL));
+	}
+
+	public static void restoreCompletedTransactions(Action<string> completionHandler)
+	{
+		List<string> owned = new List<string>(OwnedProducts);
+
+		GoogleIABManager.Answer(() => {
+			foreach (string productId in owned)
+			{
+				completionHandler(productId);
+			}
+		});
+	}
+}

@@ -1,0 +1,66 @@
+using GameAnalyticsSDK;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J35: what the game tracks reaches GameAnalytics with its values.</summary>
+public class AnalyticsTests : GameTest
+{
+	[Fact]
+	public void EachTrackedActionIsADesignEventWithItsValues()
+	{
+		AnalyticsManager analytics = AnalyticsManager.GetInstance();
+		analytics.TrackNavigation(AnalyticsNavigationType.BTN, "com.test.app");
+		analytics.TrackNavigation(AnalyticsNavigationType.STORE, null);
+		analytics.TrackNavigationSpecialPopUp(AnalyticsNavigationType.CrossPopUp, AnalyticsSpecialPopUpAction.CLICK, "com.test.app");
+		analytics.TrackHomeCollectionAppCheck("com.test.app", false);
+		analytics.TrackPlayInScene(AnalyticsCharacterType.ALISON);
+		analytics.TrackPurchaseOk("com.test.pack");
+		analytics.TrackPurchaseCancel("com.test.pack");
+
+		Assert.Equal(new[]
+		{
+			"Navigation:BTN:com.test.app", "Navigation:STORE", "Navigation:CrossPopUp:CLICK:com.test.app",
+			"HomeCollection:com.test.app:NotInstalled", "PlayInScene:ALISON", "Purchase:Ok:com.test.pack",
+			"Purchase:Cancel:com.test.pack"
+		}, Events());
+	}
+
+	[Fact]
+	public void ASceneStartTracksTheMotherBeingPlayed()
+	{
+		UIManager.selectedMom = "Negra";
+		Host.SceneBuilder = level => Make("UI Root", null, typeof(UIRoot), typeof(UIManager));
+		Application.LoadLevel(ScenesConstants.SCENE_HOMECOLLECTION);
+		Host.Step();
+		GameObject.Find("UI Root").GetComponent<UIManager>().startedScene();
+		Assert.Contains("PlayInScene:CLAIRE", Events());
+	}
+
+	[Fact]
+	public void ErrorEventsKeepTheirSeverity()
+	{
+		GA_Error.NewEvent(GA_Error.GAErrorSeverity.GAErrorSeverityWarning, "low memory");
+		Assert.Equal(GA_Error.GAErrorSeverity.GAErrorSeverityWarning, GA_Wrapper.Events[0].severity);
+		Assert.Equal("low memory", GA_Wrapper.Events[0].message);
+	}
+
+	[Fact]
+	public void SelectingAnItemTimesItAndEndsTheExclusiveOnes()
+	{
+		GameObject other = null, item = null;
+		Host.Build(() =>
+		{
+			other = Make("other", null, typeof(AnalyticsTimerItem));
+			item = Make("item", null, typeof(AnalyticsTimerItem), typeof(AnalyticsExcluyentChecker));
+			item.GetComponent<AnalyticsExcluyentChecker>().itemsExcluyents = new[] { other };
+			item.GetComponent<AnalyticsTimerItem>().timeLimits = new[] { 1 };
+		});
+		other.GetComponent<AnalyticsTimerItem>().initTimer("other");
+		Host.Step();
+
+		item.GetComponent<AnalyticsExcluyentChecker>().selectItem();
+
+		Assert.True(item.GetComponent<AnalyticsTimerItem>().timerActive);
+		Assert.False(other.GetComponent<AnalyticsTimerItem>().timerActive);
+	}
+}
