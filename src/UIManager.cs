@@ -960,7 +960,7 @@ public class UIManager : MonoBehaviour {
 	public static List<IAPProduct> productsList = new List<IAPProduct>();
 	
 	public static bool HasBought(string id){
-		return true;
+		return PlayerPrefs.GetInt(id) == 1;
 	}
 	
 	public static IAPProduct GetProduct(string ID)

@@ -107,14 +107,14 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
 		}
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static bool HasKey(string key) { return key != null && values.ContainsKey(key); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
 
 		public static int GetInt(string key)
 		{
 			JsonElement v;
-			return values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.Number ? v.GetInt32() : 0;
+			return HasKey(key) && (v = values[key]).ValueKind == JsonValueKind.Number ? v.GetInt32() : 0;
 		}
 
 		public static void SetString(string key, string value) { Set(key, value); }
@@ -122,7 +122,7 @@ namespace UnityEngine
 		public static string GetString(string key)
 		{
 			JsonElement v;
-			return values.TryGetValue(key, out v) && v.ValueKind == JsonValueKind.String ? v.GetString() : "";
+			return HasKey(key) && (v = values[key]).ValueKind == JsonValueKind.String ? v.GetString() : "";
 		}
 	}
 
