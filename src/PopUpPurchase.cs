@@ -394,7 +394,7 @@ public class PopUpPurchase : MonoBehaviour
 
 		
 				DestroyObject (spinPurchaseAll);
-				productLocal = UIManager.GetProduct (inAppPurchaseID);
+				productLocal = UIManager.GetProduct (inAppPurchaseIDAll);
 
 				if (payment.showPrice == "1") {
 						priceLabelAll.text = productLocal.price;
@@ -436,7 +436,7 @@ public class PopUpPurchase : MonoBehaviour
 						
 						
 						if (args == inAppPurchaseIDAll) {
-								GAdsLibBinding.StopServingAds ();
+								GAdsLibManager.StopServingAds ();
 						}
 
 

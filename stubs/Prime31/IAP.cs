@@ -16,6 +16,8 @@ public class IAP
 	public static List<string> OwnedProducts = new List<string>();
 	// Host-facing: every product id that the game asked to buy, in order.
 	public static List<string> PurchasesAsked = new List<string>();
+	// Host-facing: a product's price that a test sets (else "0,99 €").
+	public static Dictionary<string, string> Prices = new Dictionary<string, string>();
 
 	// Host-facing: back to a store that refuses everything and owns nothing.
 	public static void Reset()
@@ -23,6 +25,7 @@ public class IAP
 		AcceptPurchases.Clear();
 		OwnedProducts.Clear();
 		PurchasesAsked.Clear();
+		Prices.Clear();
 	}
 
 	public static void init(string androidPublicKey)
@@ -37,7 +40,7 @@ public class IAP
 		{
 			foreach (string sku in androidSkus)
 			{
-				products.Add(new IAPProduct(sku, sku, "0,99 €"));
+				products.Add(new IAPProduct(sku, sku, Prices.ContainsKey(sku) ? Prices[sku] : "0,99 €"));
 			}
 		}
 

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J30: the ads config is read and the game's ad calls reach the ads library stand-in.</summary>
+public class AdsTests : GameTest
+{
+	[Fact]
+	public void TheStartReadsTheAdsConfigAndItsCallsReachTheAdsLibrary()
+	{
+		Serve("http://ads-config.example/MNB2/adsConfiguration_Android.json",
+			"{\"timeToShowAds\":\"3.5\",\"numberOfScenesBetweenAds\":\"2\",\"timeBetweenAds\":\"60\",\"interstitialInHome\":\"false\",\"interstitialInBabyCare\":\"true\",\"interstitialInKnit\":\"false\"}");
+		Host.Build(() =>
+		{
+			Make("UI Root", null, typeof(UIRoot), typeof(UIRootScene0));
+			Make("Splash", null, typeof(Animator), typeof(Splash));
+			Make("ads", null, typeof(StartAds));
+		});
+		Host.Step();
+
+		ManagerAdvertisements ads = ManagerAdvertisements.Instance;
+		Assert.Equal(3.5f, Get(ads, "timeToShowAds"));
+		Assert.Equal(2, Get(ads, "numberOfScenesBetweenAds"));
+		Assert.Equal(60f, Get(ads, "timeBetweenAds"));
+		Assert.Equal(new List<int> { 1, 8 }, Get(ads, "scenesThatNotShowAds"));
+		Assert.Contains("loadAdsConfig False", Device.AdsCalls);
+		Assert.Contains("stopServingAds", Device.AdsCalls);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TheAdsDebugLabelFlashesRedOnAnAdMessage()
+	{
+		UILabel label = Make("debugAds", null, typeof(UILabel), typeof(debugAds)).GetComponent<UILabel>();
+		label.gameObject.SendMessage("cacheIntersital");
+		Assert.Equal(Color.red, label.color);
+		Host.Run(1.05f);
+		Assert.Equal(Color.white, label.color);
+	}
+}
