@@ -101,10 +101,11 @@ public static class FileDownloader
             }
             else if ( readFromLocalIfError )
             {
-                // A fallback read replaces the server error text. If the local file is also
-                // missing, the response is empty and is reported below.
+                // A fallback read replaces the server error text and clears the error. If the
+                // local file is also missing, the response is empty and is reported below.
                 response = ReadFileLocal( fileName );
                 readedFromServer = false;
+                error = false;
             }
 
             // Callers never receive an empty response: it is replaced by ERROR_EMPTY_RESPONSE,
