@@ -53,11 +53,12 @@ public class ConfigSpecialPromoPopUp : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A failed download leaves the pop-up inactive and the loaded flag unset.
+	/// A failed download leaves the pop-up inactive and the loaded flag unset. Once it is loaded,
+	/// the answers to the requests that UIRootScene1.Update queued meanwhile are ignored.
 	/// </summary>
 	public void ImageLoadedCallback(bool error, Texture2D texture)
 	{
-		if (!error)
+		if (!error && !SingletonGameObject<HomeCollectionManager>.Instance.IsSpecialPopUpLoaded())
 		{
 			SingletonGameObject<HomeCollectionManager>.Instance.SetSpecialPopUpLoaded(true);
 			// Activated before the button is configured so it can show the image and play the Show

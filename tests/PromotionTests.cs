@@ -9,9 +9,12 @@ using Xunit;
 public class PromotionTests : GameTest
 {
 	const string ConfigUrl = "https://cdn.example/HomeCollection/MNB2/homeCollectionConfig.json";
-	const string HomeItem = "{'id':'Android','template':'HC2_MULTI','numberOfButtons':2,'buttons':["
-		+ "{'image':'a.png','url':'http://store.example/a','scheme':'com.a','promotionImage':'new.png'},"
-		+ "{'image':'b.png','url':'http://store.example/b','scheme':'com.b','promotionImage':''}]}";
+	const string Buttons = "[{'image':'a.png','url':'http://store.example/a','scheme':'com.a','promotionImage':'new.png'},"
+		+ "{'image':'b.png','url':'http://store.example/b','scheme':'com.b','promotionImage':''}]";
+	const string HomeItem = "{'id':'Android','numberOfButtons':2,'buttons':" + Buttons + "}";
+	const string PromoItem = "{'id':'Android','numberOfButtons':0,'buttons':[],'ingamePromoActive':true,'ingamePromoButtons':"
+		+ "[{'image':'ib.png','popUpImage':'ip.png','url':'http://store.example/x','scheme':'com.x'}],'specialPromoPopUpActive':true,"
+		+ "'specialPromoPopUps':[{'image':'sp.png','url':'http://store.example/s','scheme':'com.s'}]}";
 
 	/// <summary>The home collection config with one config item, as the server holds it.</summary>
 	static string Config(params string[] items)
@@ -28,23 +31,20 @@ public class PromotionTests : GameTest
 		File.WriteAllBytes(Path.Combine(RemoteRoot, uri.Host, uri.AbsolutePath.TrimStart('/')), new Texture2D(width, 2).EncodeToPNG());
 	}
 
-	/// <summary>The kept manager (its inspector config from the bundled JSON) and the home's more-apps button.</summary>
-	GameObject Start(string bundledItem)
+	/// <summary>The kept manager, its inspector config read from the bundled JSON.</summary>
+	void Boot(string bundledItem)
 	{
 		HomeCollectionConfigAsset asset = ScriptableObject.CreateInstance<HomeCollectionConfigAsset>();
 		Assert.True(asset.ImportFromJsonString(Config(bundledItem)));
 		Host.Prefabs["HC2_MULTI"] = HomeTemplate;
 		GameObject template = Resources.Load<GameObject>("HC2_MULTI");
-		GameObject more = null;
 		Host.Build(() =>
 		{
 			HomeCollectionManager manager = Make("HomeCollectionManager", null, typeof(HomeCollectionManager), typeof(DontDestroyObject)).GetComponent<HomeCollectionManager>();
 			manager.localConfig = asset;
 			manager.Buttons2Prefabs.Add(template);
-			more = Make("MoreApps", null, typeof(MoreAppsButton));
 		});
 		Host.Step();
-		return more;
 	}
 
 	/// <summary>The two-button template that the manager lists for 2 buttons.</summary>
@@ -63,18 +63,22 @@ public class PromotionTests : GameTest
 		return root;
 	}
 
-	void BuildHomeCollection(int level)
+	static void BuildHomeScenes(int level)
 	{
+		if (level == 1) Make("MoreApps", null, typeof(MoreAppsButton));
 		if (level != 9) return;
 		HomeCollection hc = Make("HomeCollection", null, typeof(HomeCollection)).GetComponent<HomeCollection>();
 		hc.prefabParentTransform = Make("Grid").transform;
 		Make("BackHome", null, typeof(MainButtonHomeCollection));
 	}
 
-	HomeCollectionButton[] VisitMoreApps(GameObject more)
+	/// <summary>From the home, the more-apps button to scene 9; its buttons.</summary>
+	static HomeCollectionButton[] VisitMoreApps()
 	{
-		Host.SceneBuilder = BuildHomeCollection;
-		more.SendMessage("gotoHomeCollection");
+		Host.SceneBuilder = BuildHomeScenes;
+		Application.LoadLevel(1);
+		Host.Step();
+		GameObject.Find("MoreApps").SendMessage("gotoHomeCollection");
 		Host.Run(0.3f);
 		Assert.Equal(9, Application.loadedLevel);
 		return GameObject.Find("Grid/HC2_MULTI(Clone)").GetComponentsInChildren<HomeCollectionButton>();
@@ -90,7 +94,8 @@ public class PromotionTests : GameTest
 		ServeImage("https://cdn.example/b/a.png", 4);
 		ServeImage("https://cdn.example/b/b.png", 6);
 		ServeImage("https://cdn.example/p/English/new.png", 3);
-		HomeCollectionButton[] buttons = VisitMoreApps(Start(HomeItem.Replace("store.", "old.")));
+		Boot(HomeItem.Replace("store.", "old."));
+		HomeCollectionButton[] buttons = VisitMoreApps();
 
 		Assert.Contains("HomeCollection:com.a:Installed", Events());
 		Assert.Contains("HomeCollection:com.b:NotInstalled", Events());
@@ -121,13 +126,146 @@ public class PromotionTests : GameTest
 		Serve(ConfigUrl, Config(HomeItem));
 		ServeImage("https://cdn.example/b/a.png", 4);
 		ServeImage("https://cdn.example/b/b.png", 6);
-		VisitMoreApps(Start(HomeItem));
+		Boot(HomeItem);
+		VisitMoreApps();
 
 		Host.Reset();	// the next start of the app, offline (the data folder stays)
-		HomeCollectionButton[] buttons = VisitMoreApps(Start(HomeItem.Replace("store.", "old.")));
+		Boot(HomeItem.Replace("store.", "old."));
+		HomeCollectionButton[] buttons = VisitMoreApps();
 		Assert.Equal(new[] { "http://store.example/a", "http://store.example/b" }, buttons.Select(b => b.url).ToArray());
 		Assert.Equal(4, Width(buttons[0].buttonImage));
 		Assert.Equal(6, Width(buttons[1].buttonImage));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	static bool Playing(Component c, string state) { return c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state); }
+
+	void ServePromos(string item)
+	{
+		Serve(ConfigUrl, Config(item));
+		ServeImage("https://cdn.example/i/ib.png", 5);
+		ServeImage("https://cdn.example/u/ip.png", 7);
+		ServeImage("https://cdn.example/s/sp.png", 8);
+	}
+
+	static void BuildIngamePromo()
+	{
+		ConfigIngamePromoButton promo = Make("IngamePromo", null, typeof(Animator), typeof(UITexture), typeof(ConfigIngamePromoButton)).GetComponent<ConfigIngamePromoButton>();
+		promo.buttonImage = promo.GetComponent<UITexture>();
+		promo.popup = Make("PromoPopUp", null, typeof(Animator), typeof(ConfigIngamePromoPopup)).GetComponent<ConfigIngamePromoPopup>();
+		promo.popup.animator = promo.popup.GetComponent<Animator>();
+		promo.popup.popupButton = Make("Button", promo.popup.gameObject, typeof(UITexture), typeof(PopupPromoButton)).GetComponent<PopupPromoButton>();
+		promo.popup.popupButton.buttonImage = promo.popup.popupButton.GetComponent<UITexture>();
+		promo.popup.gameObject.SetActive(false);
+	}
+
+	[Fact]
+	public void IngamePromoShowsInItsScenesAndOpensThePopUpOrTheApp()
+	{
+		ServePromos(PromoItem);
+		Boot(PromoItem);
+		Host.SceneBuilder = level => BuildIngamePromo();
+		Application.LoadLevel(2);
+		Host.Run(0.3f);
+		ConfigIngamePromoButton promo = GameObject.Find("IngamePromo").GetComponent<ConfigIngamePromoButton>();
+		Assert.True(Playing(promo, "Show"));
+		Assert.Equal(5, promo.buttonImage.mainTexture.width);
+		Assert.False(promo.popup.gameObject.activeSelf);
+
+		promo.gameObject.SendMessage("ButtonPushed");
+		Assert.True(promo.popup.gameObject.activeSelf);
+		Assert.True(Playing(promo.popup, "Show"));
+		Assert.Equal(7, promo.popup.popupButton.buttonImage.mainTexture.width);
+		Assert.Contains("Navigation:BTN:com.x", Events());
+		promo.popup.popupButton.gameObject.SendMessage("ButtonPushed");
+		Assert.Equal(new[] { "http://store.example/x" }, Host.OpenedUrls);
+		promo.popup.gameObject.SendMessage("HidePopUp");
+		Assert.True(Playing(promo.popup, "Hide"));
+		promo.popup.gameObject.SendMessage("HideAnimationFinished");
+		Assert.False(promo.popup.gameObject.activeSelf);
+
+		Device.InstalledPackages.Add("com.x");
+		promo.gameObject.SendMessage("ButtonPushed");
+		Assert.Equal(new[] { "com.x" }, Device.StartedActivities);
+		Assert.False(promo.popup.gameObject.activeSelf);
+
+		Application.LoadLevel(1);	// the home is not one of its scenes
+		Host.Run(0.2f);
+		Assert.Null(GameObject.Find("IngamePromo"));
+		Serve(ConfigUrl, Config(PromoItem.Replace("'ingamePromoActive':true", "'ingamePromoActive':false")));
+		Application.LoadLevel(3);
+		Host.Run(0.2f);
+		Assert.Null(GameObject.Find("IngamePromo"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void SpecialPromoShowsOnceItsImageLoadsAndOpensTheAppOrUrl()
+	{
+		ServePromos(PromoItem);
+		Boot(PromoItem);
+		ConfigSpecialPromoPopUp popup = null;
+		Host.SceneBuilder = level =>
+		{
+			GameObject root = Make("UI Root", null, typeof(UIRoot), typeof(UIRootScene1));
+			Make("logo_padre", root);
+			popup = Make("SpecialPromo", root, typeof(Animator), typeof(ConfigSpecialPromoPopUp)).GetComponent<ConfigSpecialPromoPopUp>();
+			popup.animator = popup.GetComponent<Animator>();
+			popup.popupButton = Make("Button", popup.gameObject, typeof(UITexture), typeof(SpecialPromoButton)).GetComponent<SpecialPromoButton>();
+			popup.popupButton.buttonImage = popup.popupButton.GetComponent<UITexture>();
+			popup.gameObject.SetActive(false);
+			root.GetComponent<UIRootScene1>().specialPromo = popup;
+		};
+		ManagerPayment.Instance.payments = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<string, string>>();
+		ManagerPayment.Instance.savePaymentsParsed();	// the catalogue that the start reads (J1)
+		Application.LoadLevel(1);
+		Host.Run(0.3f);
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.True(Playing(popup, "Show"));
+		Assert.Equal(8, popup.popupButton.buttonImage.mainTexture.width);
+		Assert.Single(Events(), "Navigation:CrossPopUp:VIEW:com.s");
+
+		popup.popupButton.gameObject.SendMessage("ButtonPushed");
+		Assert.Contains("Navigation:CrossPopUp:CLICK:com.s", Events());
+		Assert.Equal(new[] { "http://store.example/s" }, Host.OpenedUrls);
+		Device.InstalledPackages.Add("com.s");
+		popup.popupButton.gameObject.SendMessage("ButtonPushed");
+		Assert.Equal(new[] { "com.s" }, Device.StartedActivities);
+
+		popup.gameObject.SendMessage("HidePopUp");
+		Assert.True(Playing(popup, "Hide"));
+		Assert.Contains("Navigation:CrossPopUp:IGNORE:com.s", Events());
+		popup.gameObject.SendMessage("HideAnimationFinished");
+		Host.Run(0.2f);
+		Assert.False(popup.gameObject.activeSelf);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void OpenAppButtonShowsInItsScenesAndOpensTheStore()
+	{
+		Serve("http://content.example/MNB2/OpenAppButtonConfigAndroid.json", "{'openAppButtonImage':'http://content.example/MNB2/open.png',"
+			+ "'appTargetAppstoreUrl':'market://details?id=com.o','appTargetUrlScheme':'com.o','scene2':'true','scene3':'false'}".Replace('\'', '"'));
+		ServeImage("http://content.example/MNB2/open.png", 9);
+		Host.SceneBuilder = level =>
+		{
+			ConfigureOpenAPPButton c = Make("OpenApp", null, typeof(UITexture), typeof(BoxCollider), typeof(OpenAppButton), typeof(ConfigureOpenAPPButton)).GetComponent<ConfigureOpenAPPButton>();
+			c.buttonTexture = c.GetComponent<UITexture>();
+			c.buttonCollider = c.GetComponent<BoxCollider>();
+			c.button = c.GetComponent<OpenAppButton>();
+		};
+		Application.LoadLevel(2);
+		Host.Run(0.3f);
+		ConfigureOpenAPPButton button = GameObject.Find("OpenApp").GetComponent<ConfigureOpenAPPButton>();
+		Assert.Equal(1f, button.buttonTexture.alpha);
+		Assert.True(button.buttonCollider.enabled);
+		Assert.Equal(9, button.buttonTexture.width);
+		button.gameObject.SendMessage("OpenApp");
+		Assert.Equal(new[] { "market://details?id=com.o" }, Host.OpenedUrls);
+
+		Application.LoadLevel(3);
+		Host.Run(0.3f);
+		Assert.Null(GameObject.Find("OpenApp"));
 		Assert.Empty(Host.Exceptions);
 	}
 }
