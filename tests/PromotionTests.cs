@@ -16,7 +16,7 @@ public class PromotionTests : GameTest
 		+ "[{'image':'ib.png','popUpImage':'ip.png','url':'http://store.example/x','scheme':'com.x'}],'specialPromoPopUpActive':true,"
 		+ "'specialPromoPopUps':[{'image':'sp.png','url':'http://store.example/s','scheme':'com.s'}]}";
 
-	/// <summary>The home collection config with one config item, as the server holds it.</summary>
+	/// <summary>The home collection config with these config items, as the server holds it.</summary>
 	static string Config(params string[] items)
 	{
 		return ("{'defaultConfigId':'Android','imagePath1':'https://cdn.example/b/','imagePathPromotions':'https://cdn.example/p/',"
@@ -86,6 +86,8 @@ public class PromotionTests : GameTest
 
 	static int Width(Image image) { return image.sprite.texture.width; }
 
+	static string[] Urls(HomeCollectionButton[] buttons) { return buttons.Select(b => b.url).ToArray(); }
+
 	[Fact]
 	public void MoreAppsShowsTheServerButtonsWithImagesAndOpensThem()
 	{
@@ -100,7 +102,7 @@ public class PromotionTests : GameTest
 		Assert.Contains("HomeCollection:com.a:Installed", Events());
 		Assert.Contains("HomeCollection:com.b:NotInstalled", Events());
 		// Not installed first, the installed app fills the last place.
-		Assert.Equal(new[] { "http://store.example/b", "http://store.example/a" }, buttons.Select(b => b.url).ToArray());
+		Assert.Equal(new[] { "http://store.example/b", "http://store.example/a" }, Urls(buttons));
 		Assert.Equal(6, Width(buttons[0].buttonImage));
 		Assert.False(buttons[0].spin.activeSelf);
 		Assert.False(buttons[0].promotionImage.enabled);
@@ -132,7 +134,7 @@ public class PromotionTests : GameTest
 		Host.Reset();	// the next start of the app, offline (the data folder stays)
 		Boot(HomeItem.Replace("store.", "old."));
 		HomeCollectionButton[] buttons = VisitMoreApps();
-		Assert.Equal(new[] { "http://store.example/a", "http://store.example/b" }, buttons.Select(b => b.url).ToArray());
+		Assert.Equal(new[] { "http://store.example/a", "http://store.example/b" }, Urls(buttons));
 		Assert.Equal(4, Width(buttons[0].buttonImage));
 		Assert.Equal(6, Width(buttons[1].buttonImage));
 		Assert.Empty(Host.Exceptions);
@@ -241,19 +243,21 @@ public class PromotionTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	static void BuildOpenApp()
+	{
+		ConfigureOpenAPPButton c = Make("OpenApp", null, typeof(UITexture), typeof(BoxCollider), typeof(OpenAppButton), typeof(ConfigureOpenAPPButton)).GetComponent<ConfigureOpenAPPButton>();
+		c.buttonTexture = c.GetComponent<UITexture>();
+		c.buttonCollider = c.GetComponent<BoxCollider>();
+		c.button = c.GetComponent<OpenAppButton>();
+	}
+
 	[Fact]
 	public void OpenAppButtonShowsInItsScenesAndOpensTheStore()
 	{
 		Serve("http://content.example/MNB2/OpenAppButtonConfigAndroid.json", "{'openAppButtonImage':'http://content.example/MNB2/open.png',"
 			+ "'appTargetAppstoreUrl':'market://details?id=com.o','appTargetUrlScheme':'com.o','scene2':'true','scene3':'false'}".Replace('\'', '"'));
 		ServeImage("http://content.example/MNB2/open.png", 9);
-		Host.SceneBuilder = level =>
-		{
-			ConfigureOpenAPPButton c = Make("OpenApp", null, typeof(UITexture), typeof(BoxCollider), typeof(OpenAppButton), typeof(ConfigureOpenAPPButton)).GetComponent<ConfigureOpenAPPButton>();
-			c.buttonTexture = c.GetComponent<UITexture>();
-			c.buttonCollider = c.GetComponent<BoxCollider>();
-			c.button = c.GetComponent<OpenAppButton>();
-		};
+		Host.SceneBuilder = level => BuildOpenApp();
 		Application.LoadLevel(2);
 		Host.Run(0.3f);
 		ConfigureOpenAPPButton button = GameObject.Find("OpenApp").GetComponent<ConfigureOpenAPPButton>();
@@ -266,6 +270,50 @@ public class PromotionTests : GameTest
 		Application.LoadLevel(3);
 		Host.Run(0.3f);
 		Assert.Null(GameObject.Find("OpenApp"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TheConfigIsPickedBySegmentAndSoftLaunchElseTheDefault()
+	{
+		string segmentB = "{'id':'AndroidB','numberOfButtons':2,'buttons':" + Buttons.Replace("store.", "b.")
+			+ ",'softLaunchLanguage':'English','softLaunchTimezones':['TZ'],'softLaunchNumberOfButtons':2,'softLaunchButtons':" + Buttons.Replace("store.", "soft.") + "}";
+		Serve(ConfigUrl, Config(HomeItem, segmentB.Replace("TZ", TimeZoneInfo.Local.Id)));
+		AnalyticsManager_old.GetInstance().segment = "B";	// as the start (J1) sets it
+		Boot(HomeItem);
+		Assert.Equal(new[] { "http://soft.example/a", "http://soft.example/b" }, Urls(VisitMoreApps()));
+
+		Serve(ConfigUrl, Config(HomeItem, segmentB.Replace("TZ", "Nowhere/Else")));
+		Assert.Equal(new[] { "http://b.example/a", "http://b.example/b" }, Urls(VisitMoreApps()));
+
+		AnalyticsManager_old.GetInstance().segment = "A";
+		Assert.Equal(new[] { "http://store.example/a", "http://store.example/b" }, Urls(VisitMoreApps()));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AnImageIsDownloadedAgainOnlyForANewImagesVersion()
+	{
+		Serve(ConfigUrl, Config(HomeItem));
+		ServeImage("https://cdn.example/b/a.png", 4);
+		Boot(HomeItem);
+		Assert.Equal(4, Width(VisitMoreApps()[0].buttonImage));
+
+		ServeImage("https://cdn.example/b/a.png", 10);
+		Assert.Equal(4, Width(VisitMoreApps()[0].buttonImage));
+		Serve(ConfigUrl, Config(HomeItem).Replace("\"imagesVersion\":\"2\"", "\"imagesVersion\":\"3\""));
+		Assert.Equal(10, Width(VisitMoreApps()[0].buttonImage));
+	}
+
+	[Fact]
+	public void OfflineTheOpenAppButtonStaysHidden()
+	{
+		Host.SceneBuilder = level => BuildOpenApp();
+		Application.LoadLevel(2);
+		Host.Run(11f);
+		ConfigureOpenAPPButton button = GameObject.Find("OpenApp").GetComponent<ConfigureOpenAPPButton>();
+		Assert.Equal(0f, button.buttonTexture.alpha);
+		Assert.False(button.buttonCollider.enabled);
 		Assert.Empty(Host.Exceptions);
 	}
 }
