@@ -48,8 +48,7 @@ public class ManagerTermometro : UIDragDropItem {
 		}
 		if(isTouching){
 			timer += Time.deltaTime;
-			// With the 8-second wait, about 480 frames at 60 fps pass before the forced release;
-			// it fires once per frame while isTouching stays true.
+			// With the 8-second wait, about 480 frames at 60 fps pass before the forced release.
 			if(timer > NumberOfSecondsToWait){
 				OnDragDropRelease(null);
 			}
@@ -128,6 +127,9 @@ public class ManagerTermometro : UIDragDropItem {
 		// touch the mouth again on the way back.
 		boxCollider.enabled = false;
 		boxCollider.size = Vector3.zero;
+		// A disabled collider gets no OnCollisionExit: the contact with the mouth ends here.
+		isTouching = false;
+		timer = 0;
 		transform.parent = parentTermo.transform;
 		iTween.MoveTo( gameObject, iTween.Hash("time",0.5f, "position",termoPosition, "islocal",true, "onComplete", "enableCollider", "onCompleteTarget", gameObject ));
 	}
