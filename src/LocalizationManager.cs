@@ -34,8 +34,9 @@ public class LocalizationManager : ScriptableObject
 		{
 			m_instance = LocalizationManager.CreateInstance<LocalizationManager>();
 			// Goes through the string overload, so a system language outside the mapped set falls
-			// back to English.
-			m_instance.LoadLanguage( Application.systemLanguage.ToString().ToLower() );
+			// back to English; one without a column in the texts falls back to defaultLanguage.
+			if (!m_instance.LoadLanguage( Application.systemLanguage.ToString().ToLower() ))
+				m_instance.LoadLanguage( m_instance.defaultLanguage );
 		}
 		return m_instance;
 	}

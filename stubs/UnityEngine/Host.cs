@@ -52,7 +52,8 @@ namespace UnityEngine
 
 		static Host() { Reset(); }
 
-		/// <summary>Empties the world and the clock and reads the settings from the environment:
+		/// <summary>Empties the world and the clock, sets the screen and system language back to their
+		/// defaults, and reads the settings from the environment:
 		/// UNITY_DATA_PATH (persistentDataPath and PlayerPrefs), UNITY_REMOTE_ROOT (a folder or a
 		/// loopback address that serves every http(s) URL), UNITY_DEVICE_ID.</summary>
 		public static void Reset()
@@ -71,6 +72,9 @@ namespace UnityEngine
 			Logs.Clear();
 			Exceptions.Clear();
 			KeysDown.Clear();
+			ScreenWidth = 1080;
+			ScreenHeight = 1920;
+			Language = SystemLanguage.English;
 			SceneBuilder = null;
 			deferDepth = assetDepth = 0;
 			pendingLevel = -1;
