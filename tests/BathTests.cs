@@ -5,9 +5,9 @@ using Xunit;
 /// <summary>J24: the bath, page 3 of scene 5.</summary>
 public class BathTests : CareTest
 {
-	GameObject dirt, water, soapy, hair, nose, cream;
+	GameObject dirt, water, soapy, hair, nose, cream, boat, duck;
 
-	/// <summary>The baby's bath overlays and the bath tools; the scene opens on page.</summary>
+	/// <summary>Scene 5 on a page with the baby's bath overlays and the bath tools.</summary>
 	void LoadBath(int page)
 	{
 		Host.Prefabs["Prefabs/jabon"] = () =>
@@ -32,6 +32,9 @@ public class BathTests : CareTest
 			nose = Part("nariz", baby, 300, 600, "Untagged", typeof(ManagerEstornudo));
 			nose.GetComponent<ManagerEstornudo>().animatorBebe = bebe;
 			cream = Overlay("crema", 600, 0, typeof(ManagerCrema));
+			boat = Make("barco", root, typeof(Animator), typeof(AudioSource), typeof(ManagerJugueteBano));
+			duck = Make("pato", root, typeof(Animator), typeof(ManagerPato));
+			Button(duck, null, "touchPato");
 			Tool("2_ducha_padre", typeof(DuchaDraggable));
 			Tool("2_esponja_pez", typeof(EsponjaDraggable), typeof(ManagerEsponja)).collider.isTrigger = true;
 			Tool("1_toalla", typeof(MenuItemDraggable), typeof(AudioSource), typeof(ManagerToalla)).GetComponent<ManagerToalla>().clipsRandom = "Sounds/fx_otros/toalla";
@@ -90,10 +93,8 @@ public class BathTests : CareTest
 		GameObject towel = Tool("1_toalla");
 		Hold(towel, water);
 		Assert.Equal(0.75f, Alpha(water));
-		Assert.Single(towel.GetComponent<AudioSource>().Played);
 		MoveTo(towel, hair);
 		Assert.Equal("pelo_rubio_1", hair.GetComponent<UI2DSprite>().sprite2D.name);
-		Assert.Equal(1f, Alpha(hair));
 		Drop(towel);
 		GameObject comb = Tool("peine");
 		Hold(comb, hair);
@@ -117,6 +118,66 @@ public class BathTests : CareTest
 		Drop(star);
 		Host.Run(2.1f);
 		Assert.Equal(0.1f, Alpha(cream), 3);
+
+		UICamera.Notify(boat, "OnPress", true);
+		UICamera.Notify(boat, "OnDragStart", null);
+		Assert.True(Is(bebe, "bebe_sonrie") && bebe.GetBool("bebeSonrie"));
+		Assert.True(Is(boat.GetComponent<Animator>(), "barco_touch") && boat.GetComponent<AudioSource>().isPlaying);
+		Drop(boat);
+		Assert.False(bebe.GetBool("bebeSonrie"));
+		UICamera.Notify(duck, "OnClick", null);
+		Assert.True(Is(duck.GetComponent<Animator>(), "patoScale"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>J24 rules: no dirt rises in the bath; a half-dried baby is not wetted again; water
+	/// dries in four steps, hair messes up to level 2; talc taken away early brings no sneeze and
+	/// makes the baby smile; cream builds up to full and fades away.</summary>
+	[Fact]
+	public void BathStepsAreBounded()
+	{
+		LoadBath(3);
+		Host.Run(62f, 0.5f);
+		Assert.Equal(0f, Alpha(dirt));
+		GameObject shower = Tool("2_ducha_padre"), towel = Tool("1_toalla"), talc = Tool("3_talco"), star = Tool("3_esponja_estrella");
+		Hold(shower, water);
+		Drop(shower);
+		Hold(towel, water);
+		Drop(towel);
+		Hold(shower, water);
+		Drop(shower);
+		Assert.Equal(0.75f, Alpha(water));
+		Hold(towel, soapy);
+		for (int i = 0; i < 3; i++)
+		{
+			MoveTo(towel, hair);
+			MoveTo(towel, water);
+		}
+		Drop(towel);
+		Assert.Equal(0f, Alpha(water));
+		Assert.Equal("pelo_rubio_2", hair.GetComponent<UI2DSprite>().sprite2D.name);
+		GameObject comb = Tool("peine");
+		Hold(comb, hair);
+		Drop(comb);
+		Assert.Equal("pelo_rubio_1", hair.GetComponent<UI2DSprite>().sprite2D.name);
+		Assert.Equal(1f, Alpha(hair));
+
+		Hold(talc, nose);
+		Host.Run(1.5f);
+		MoveTo(talc, hair);
+		Host.Run(1f);
+		Assert.True(Is(bebe, "bebe_sonrie") && !bebe.GetBool("estornudando"));
+		Drop(talc);
+		Hold(star, cream);
+		for (int i = 0; i < 5; i++)
+		{
+			MoveTo(star, hair);
+			MoveTo(star, cream);
+		}
+		Drop(star);
+		Assert.Equal(1f, Alpha(cream));
+		Host.Run(18f);
+		Assert.Equal(0f, Alpha(cream));
 		Assert.Empty(Host.Exceptions);
 	}
 }

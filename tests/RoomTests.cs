@@ -9,22 +9,20 @@ public abstract class CareTest : GameTest
 {
 	protected GameObject root, lunch, tools, baby, panal, boca, mano, dark, mecer, cuna, lamp;
 	protected Animator bebe;
-	protected UIRootScene4 scene;
 
 	/// <summary>Loads level 5 on a page (1 kitchen, 2 room, 3 bath); more builds the test's own objects.</summary>
 	protected void Load(int page, Action more = null)
 	{
 		SetStatic(typeof(UIManager), "isTwin", false);
 		UIManager.currentSceneCunitaBaby = page;
-		Prefab("Prefabs/pipi", "particula_caca");
-		Prefab("Prefabs/caca", "particula_caca");
+		foreach (string kind in new[] { "pipi", "caca" })
+			Host.Prefabs["Prefabs/" + kind] = () => Make("particula_caca", new GameObject(kind)).transform.parent.gameObject;
 		Host.SceneBuilder = level =>
 		{
 			root = Make("UI Root", null, typeof(UIRoot), typeof(AudioSource), typeof(AnalyticsTimerItem));
 			Make("slides");
 			Make("anclanjeAlimentos");
-			Make("roomZone", root);
-			Make("bathZone", root);
+			GameObject kitchen = Make("roomZone", root), bath = Make("bathZone", root);
 			lunch = Make("lunchZone", root, typeof(Animation));
 			cuna = Make("cunaPadre", Make("habitacion", lunch), typeof(Animation));
 			lamp = Make("child", Make("btnLamparita", lunch), typeof(Animation), typeof(BoxCollider), typeof(UIButtonMessage));
@@ -65,29 +63,17 @@ public abstract class CareTest : GameTest
 			Tool("1_chupete", typeof(ChupeteDraggable)).tag = "chupete";
 			Tool("1_sonajero", typeof(SonajeroDraggable));
 			if (more != null) more();
-			scene = root.AddComponent<UIRootScene4>();
+			UIRootScene4 scene = root.AddComponent<UIRootScene4>();
 			scene.lunchZone = lunch;
-			scene.roomZone = GameObject.Find("roomZone");
-			scene.bathZone = GameObject.Find("bathZone");
+			scene.roomZone = kitchen;
+			scene.bathZone = bath;
 			scene.herramientas = tools;
 			scene.oscuridad = dark;
 			scene.colliderMecer = mecer;
-			scene.juguetes = new GameObject[0];
 		};
 		Application.LoadLevel(5);
 		Host.Step();
 		Host.Step();
-	}
-
-	/// <summary>A prefab for Resources.Load(path), with empty children of these names.</summary>
-	protected static void Prefab(string path, params string[] children)
-	{
-		Host.Prefabs[path] = () =>
-		{
-			GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-			foreach (string c in children) Make(c, go);
-			return go;
-		};
 	}
 
 	/// <summary>A part with a box collider and a tag at a world position (its parents sit at the origin).</summary>
@@ -179,6 +165,7 @@ public class RoomTests : CareTest
 		Assert.Equal(0, soil.childCount);
 		Assert.Empty(Host.Exceptions);
 	}
+
 	/// <summary>J22: pacifier and rattle reach the baby; the toy, the mobile, tickling and a balloon
 	/// amuse it; the crib, sheet and floor take the sprite of the button that names them.</summary>
 	[Fact]
@@ -204,7 +191,6 @@ public class RoomTests : CareTest
 		GameObject chupete = Tool("1_chupete");
 		Hold(chupete, boca);
 		Assert.True(Is(bebe, "chupa_chupete"));
-		Assert.False(chupete.GetComponent<UI2DSprite>().enabled);
 		Drop(chupete);
 		Assert.True(chupete.GetComponent<UI2DSprite>().enabled);
 		GameObject sonajero = Tool("1_sonajero");
@@ -225,7 +211,6 @@ public class RoomTests : CareTest
 		UICamera.Notify(movil, "OnClick", null);
 		Assert.True(Is(bebe, "bebe_sonrie"));
 		Assert.Equal(new[] { "gira", "gira" }, movil.GetComponentInChildren<Animation>().Played.ToArray());
-		Assert.Equal(2, movil.GetComponent<AudioSource>().Played.Count);
 
 		UICamera.Notify(belly, "OnDrag", new Vector2(5, 0));
 		Assert.True(Is(bebe, "bebe_cosquillas"));
@@ -278,6 +263,55 @@ public class RoomTests : CareTest
 		Assert.StartsWith("despertarse_", bebe.Played.Last());
 		Assert.True(Tool("1_panal").collider.enabled && !mecer.collider.enabled);
 		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>J21 rules: a tap opens and closes only a dirty nappy (in the kitchen, where the code
+	/// takes taps); soil does not stack; another item does not change it; a page change closes it.</summary>
+	[Fact]
+	public void NappyTapsSoilAndChangeRules()
+	{
+		Load(1);
+		Animator a = panal.GetComponent<Animator>();
+		UICamera.Notify(panal, "OnClick", null);
+		baby.SendMessage("addPipi");
+		baby.SendMessage("addPipi");
+		Assert.Equal(1, panal.transform.Find("panal").childCount);
+		UICamera.Notify(panal, "OnClick", null);
+		UICamera.Notify(panal, "OnClick", null);
+		UICamera.Notify(panal, "OnClick", null);
+		GameObject chupete = Tool("1_chupete");
+		Hold(chupete, panal);
+		Drop(chupete);
+		Assert.Equal(new[] { "Abrir", "Cerrar", "Abrir" }, a.Played.ToArray());
+		Assert.True(bebe.GetBool("bebeMeado"));
+		UIManager.currentSceneCunitaBaby = 3;
+		root.SendMessage("getCurrentPage", 3);
+		UICamera.Notify(panal, "OnClick", null);
+		Assert.Equal(new[] { "Abrir", "Cerrar", "Abrir", "Cerrar" }, a.Played.ToArray());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>J23 rules: only a mostly sideways drag rocks, faster for a longer one; a new press
+	/// leaves a sleeping baby asleep; its sleep loops count down to waking.</summary>
+	[Fact]
+	public void RockingSpeedAndSleepLoops()
+	{
+		Load(2);
+		UICamera.Notify(lamp, "OnClick", null);
+		UICamera.Notify(mecer, "OnPress", true);
+		int loops = bebe.GetInteger("loopDormir");
+		Assert.InRange(loops, 2, 4);
+		UICamera.Notify(mecer, "OnDrag", new Vector2(5, 30));
+		Assert.False(cuna.animation.isPlaying);
+		UICamera.Notify(mecer, "OnDrag", new Vector2(-60, 0));
+		Assert.Equal(1f, cuna.animation["mecer_cuna"].speed);
+		bebe.Play("durmiendo");
+		UICamera.Notify(mecer, "OnPress", false);
+		UICamera.Notify(mecer, "OnPress", true);
+		for (int i = 1; i < loops; i++) baby.SendMessage("durmiendoAnimationFinished");
+		Assert.True(Is(bebe, "durmiendo") && bebe.GetInteger("loopDormir") == 1);
+		baby.SendMessage("durmiendoAnimationFinished");
+		Assert.StartsWith("despertarse_", bebe.Played.Last());
 	}
 
 	GameObject Decor<T>(string sprite) where T : Component

@@ -11,8 +11,19 @@ namespace UnityEngine
 		internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion localRotationValue = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
+
+		/// <summary>Kept of unit length, as Unity keeps it, whatever quaternion is written.</summary>
+		public Quaternion localRotation
+		{
+			get { return localRotationValue; }
+			set
+			{
+				float n = (float)System.Math.Sqrt(value.x * value.x + value.y * value.y + value.z * value.z + value.w * value.w);
+				localRotationValue = n > 0f ? new Quaternion(value.x / n, value.y / n, value.z / n, value.w / n) : Quaternion.identity;
+			}
+		}
 
 		public Transform parent
 		{
