@@ -6,24 +6,18 @@ public static class NGUITools
 	/// <summary>A new empty object under parent, at its origin with scale one.</summary>
 	public static GameObject AddChild(GameObject parent)
 	{
-		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
+		return Place(new GameObject(), parent);
 	}
 
 	/// <summary>A copy of prefab (named as Instantiate names it) under parent, at its origin with
 	/// scale one.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		return Place(Object.Instantiate(prefab) as GameObject, parent);
+	}
+
+	static GameObject Place(GameObject go, GameObject parent)
+	{
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;
