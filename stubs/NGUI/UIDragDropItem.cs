@@ -1,5 +1,5 @@
-// Stand-in for NGUI (Tasharen): UIDragDropItem, UIDragDropRoot and UIDragDropContainer. The touch
-// messages OnPress/OnDragStart/OnDrag/OnDragEnd (delivered by UICamera.Notify) become
+// Stand-in for NGUI (Tasharen): UIDragDropItem and UIDragDropRoot. The touch
+// messages OnDragStart/OnDrag/OnDragEnd (delivered by UICamera.Notify) become
 // OnDragDropStart/OnDragDropMove/OnDragDropRelease, which move and reparent the item.
 using UnityEngine;
 
@@ -19,7 +19,6 @@ public class UIDragDropItem : MonoBehaviour
 	protected int mTouchID = int.MinValue;
 	protected UIDragScrollView mDragScrollView;
 
-	bool mPressed;
 	/// <summary>The copy that a cloneOnDrag item is dragging now.</summary>
 	GameObject mClone;
 
@@ -34,11 +33,6 @@ public class UIDragDropItem : MonoBehaviour
 		mCollider = collider;
 		mButton = GetComponent<UIButton>();
 		mDragScrollView = GetComponent<UIDragScrollView>();
-	}
-
-	void OnPress(bool isPressed)
-	{
-		mPressed = isPressed;
 	}
 
 	void OnDragStart()
@@ -58,7 +52,7 @@ public class UIDragDropItem : MonoBehaviour
 
 			// The clone takes over the touch: the drag messages for this item now go to it.
 			mClone = clone;
-			UICamera.Redirect(gameObject, clone);
+			UICamera.currentTouch.dragged = clone;
 
 			UIDragDropItem item = clone.GetComponent(GetType()) as UIDragDropItem;
 			if (item == null) item = clone.GetComponent<UIDragDropItem>();
@@ -142,9 +136,8 @@ public class UIDragDropItem : MonoBehaviour
 		mTrans.localPosition = mTrans.localPosition + delta;
 	}
 
-	/// <summary>The drag ends over surface (may be null): the item goes into the
-	/// UIDragDropContainer found there, or else back to the parent it had, with z 0. A cloneOnDrag
-	/// copy is destroyed instead.</summary>
+	/// <summary>The drag ends over surface (may be null): the item goes back to the parent it had,
+	/// with z 0. A cloneOnDrag copy is destroyed instead.</summary>
 	protected virtual void OnDragDropRelease(GameObject surface)
 	{
 		if (!cloneOnDrag)
@@ -154,11 +147,7 @@ public class UIDragDropItem : MonoBehaviour
 			if (mButton != null) mButton.isEnabled = true;
 			else if (mCollider != null) mCollider.enabled = true;
 
-			UIDragDropContainer container = surface != null ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
-			if (container != null)
-				mTrans.parent = container.reparentTarget != null ? container.reparentTarget : container.transform;
-			else
-				mTrans.parent = mParent;
+			mTrans.parent = mParent;
 
 			Vector3 pos = mTrans.localPosition;
 			pos.z = 0f;
@@ -188,11 +177,4 @@ public class UIDragDropRoot : MonoBehaviour
 	{
 		if (root == transform) root = null;
 	}
-}
-
-/// <summary>A drop target: an item released over it (or over a child of it) is moved under
-/// reparentTarget, or under the container itself when that is not set.</summary>
-public class UIDragDropContainer : MonoBehaviour
-{
-	public Transform reparentTarget;
 }

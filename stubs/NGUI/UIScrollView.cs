@@ -10,7 +10,6 @@ public class UIWidgetContainer : MonoBehaviour
 public class UIGrid : UIWidgetContainer
 {
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 	/// <summary>Set by the drag-drop code when a child leaves or comes back; no layout runs here.</summary>
 	public bool repositionNow;
 }

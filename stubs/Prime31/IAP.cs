@@ -14,8 +14,6 @@ public class IAP
 	public static List<string> AcceptPurchases = new List<string>();
 	// Host-facing: product ids that restoreCompletedTransactions reports (none by default).
 	public static List<string> OwnedProducts = new List<string>();
-	// Host-facing: every product id that the game asked to buy, in order.
-	public static List<string> PurchasesAsked = new List<string>();
 	// Host-facing: a product's price that a test sets (else "0,99 €").
 	public static Dictionary<string, string> Prices = new Dictionary<string, string>();
 
@@ -24,7 +22,6 @@ public class IAP
 	{
 		AcceptPurchases.Clear();
 		OwnedProducts.Clear();
-		PurchasesAsked.Clear();
 		Prices.Clear();
 	}
 
@@ -49,8 +46,6 @@ public class IAP
 
 	public static void purchaseNonconsumableProduct(string productId, Action<bool, string> completionHandler)
 	{
-		PurchasesAsked.Add(productId);
-
 		bool accepted = AcceptPurchases.Contains(productId);
 
 		GoogleIABManager.Answer(() => completionHandler(accepted, accepted ? null : REFUSAL));

@@ -31,7 +31,7 @@ namespace UnityEngine
 
 		public static float Time { get; private set; }
 		public static float DeltaTime { get; private set; }
-		public static int Frame { get; private set; }
+		static int Frame;
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Component> components = new List<Component>();
@@ -92,8 +92,6 @@ namespace UnityEngine
 			Device.Reset();
 			AudioListener.volume = 1f;
 		}
-
-		public static void Seed(int seed) { Random.source = new System.Random(seed); }
 
 		// ---- the scene ----
 

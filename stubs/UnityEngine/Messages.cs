@@ -102,11 +102,5 @@ namespace UnityEngine
 			IEnumerator routine = result as IEnumerator;
 			if (routine != null && !mb.destroyed && mb.gameObject.activeInHierarchy) mb.StartCoroutine(routine);
 		}
-
-		public static bool Has(Component c, string name)
-		{
-			MethodInfo[] m = Lookup(c.GetType(), name);
-			return m[0] != null || m[1] != null;
-		}
 	}
 }

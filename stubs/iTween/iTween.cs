@@ -5,10 +5,10 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Each tween is an iTween component on its target. It waits "delay", then takes its start value
+/// Each tween is an iTween component on its target. On its first frame it takes its start value
 /// and eases to the end value over "time" seconds of Time.deltaTime (a time of 0 ends on the first
 /// frame). On the last frame it sets the end value exactly, sends "onupdate" (ValueTo: with the value),
-/// then "oncomplete" (with "oncompleteparams" when given) to "oncompletetarget" (else the target), and
+/// then "oncomplete" to "oncompletetarget" (else the target), and
 /// removes itself. A new tween of one kind replaces a running one of the same kind on the target.
 /// Keys are compared without case.
 /// </summary>
@@ -25,7 +25,6 @@ public class iTween : MonoBehaviour
 	Kind kind;
 	Hashtable args;
 	float time = 1f;
-	float delay;
 	float elapsed;
 	bool begun;
 	bool finished;
@@ -96,7 +95,6 @@ public class iTween : MonoBehaviour
 		tween.kind = kind;
 		tween.args = clean;
 		tween.time = clean.Contains("time") ? ToFloat(clean["time"]) : 1f;
-		tween.delay = clean.Contains("delay") ? ToFloat(clean["delay"]) : 0f;
 		tween.isLocal = clean.Contains("islocal") && (bool)clean["islocal"];
 		tween.easeType = clean.Contains("easetype") && clean["easetype"] != null ? clean["easetype"].ToString() : "easeOutExpo";
 	}
@@ -110,19 +108,17 @@ public class iTween : MonoBehaviour
 	{
 		if (finished || args == null) return;
 		elapsed += Time.deltaTime;
-		if (elapsed < delay) return;
 		if (!begun)
 		{
 			begun = true;
 			Begin();
 		}
-		float running = elapsed - delay;
-		if (time <= 0f || running >= time)
+		if (time <= 0f || elapsed >= time)
 		{
 			Complete();
 			return;
 		}
-		Apply(Ease(easeType, running / time), false);
+		Apply(Ease(easeType, elapsed / time), false);
 		SendUpdate();
 	}
 
@@ -134,15 +130,15 @@ public class iTween : MonoBehaviour
 		{
 			case Kind.Move:
 				fromVector = isLocal ? t.localPosition : t.position;
-				toVector = TargetVector("position", fromVector, isLocal);
+				toVector = TargetVector("position", fromVector);
 				break;
 			case Kind.Rotate:
 				fromVector = t.localEulerAngles;
-				toVector = TargetVector("rotation", fromVector, true);
+				toVector = TargetVector("rotation", fromVector);
 				break;
 			case Kind.Scale:
 				fromVector = t.localScale;
-				toVector = TargetVector("scale", fromVector, true);
+				toVector = TargetVector("scale", fromVector);
 				break;
 			case Kind.Value:
 				fromValue = args.Contains("from") ? ToFloat(args["from"]) : 0f;
@@ -151,19 +147,12 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	/// <summary>The vector key (a Vector3 or a Transform), else x/y/z over the start value.</summary>
-	Vector3 TargetVector(string key, Vector3 start, bool local)
+	/// <summary>The vector key, else x/y/z over the start value.</summary>
+	Vector3 TargetVector(string key, Vector3 start)
 	{
 		Vector3 v = start;
 		object value = args[key];
 		if (value is Vector3) v = (Vector3)value;
-		else if (value is Transform)
-		{
-			Transform other = (Transform)value;
-			if (kind == Kind.Move) v = local ? other.localPosition : other.position;
-			else if (kind == Kind.Rotate) v = other.localEulerAngles;
-			else v = other.localScale;
-		}
 		if (args.Contains("x")) v.x = ToFloat(args["x"]);
 		if (args.Contains("y")) v.y = ToFloat(args["y"]);
 		if (args.Contains("z")) v.z = ToFloat(args["z"]);
@@ -218,7 +207,7 @@ public class iTween : MonoBehaviour
 		finished = true;
 		Apply(1f, true);
 		SendUpdate();
-		Callback("oncomplete", "oncompletetarget", "oncompleteparams");
+		Callback("oncomplete", "oncompletetarget");
 		Destroy(this);
 	}
 
@@ -232,42 +221,25 @@ public class iTween : MonoBehaviour
 			if (target == null) target = gameObject;
 			target.SendMessage(method, currentValue);
 		}
-		else Callback("onupdate", "onupdatetarget", "onupdateparams");
+		else Callback("onupdate", "onupdatetarget");
 	}
 
-	void Callback(string methodKey, string targetKey, string paramsKey)
+	void Callback(string methodKey, string targetKey)
 	{
 		string method = args[methodKey] as string;
 		if (string.IsNullOrEmpty(method)) return;
 		GameObject target = args[targetKey] as GameObject;
 		if (target == null) target = gameObject;
 		if (target == null) return;
-		object parameters = args[paramsKey];
-		if (parameters != null) target.SendMessage(method, parameters);
-		else target.SendMessage(method);
+		target.SendMessage(method);
 	}
 
-	/// <summary>Progress 0..1 to eased progress; an unknown name eases like easeOutExpo.</summary>
+	/// <summary>Progress 0..1 to eased progress: easeInBack, easeOutBack, else iTween's default easeOutExpo.</summary>
 	static float Ease(string name, float t)
 	{
 		const float s = 1.70158f;
 		switch (name == null ? "" : name.ToLowerInvariant())
 		{
-			case "linear":
-				return t;
-			case "easeinquad":
-				return t * t;
-			case "easeoutquad":
-				return -t * (t - 2f);
-			case "easeinoutquad":
-				return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-			case "easeincubic":
-				return t * t * t;
-			case "easeoutcubic":
-			{
-				float u = t - 1f;
-				return u * u * u + 1f;
-			}
 			case "easeinback":
 				return t * t * ((s + 1f) * t - s);
 			case "easeoutback":
@@ -275,10 +247,6 @@ public class iTween : MonoBehaviour
 				float u = t - 1f;
 				return u * u * ((s + 1f) * u + s) + 1f;
 			}
-			case "easeinexpo":
-				return (float)Math.Pow(2.0, 10.0 * (t - 1.0));
-			case "easeinoutexpo":
-				return t < 0.5f ? 0.5f * (float)Math.Pow(2.0, 10.0 * (2.0 * t - 1.0)) : 0.5f * (2f - (float)Math.Pow(2.0, -10.0 * (2.0 * t - 1.0)));
 			default:
 				return 1f - (float)Math.Pow(2.0, -10.0 * t);
 		}
