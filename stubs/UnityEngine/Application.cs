@@ -107,6 +107,13 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
 		}
 
+		/// <summary>The stored value of that kind; a null key, like an unknown one, has none.</summary>
+		static bool TryGet(string key, JsonValueKind kind, out JsonElement value)
+		{
+			value = default(JsonElement);
+			return key != null && values.TryGetValue(key, out value) && value.ValueKind == kind;
+		}
+
 		public static bool HasKey(string key) { return key != null && values.ContainsKey(key); }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
@@ -114,7 +121,7 @@ namespace UnityEngine
 		public static int GetInt(string key)
 		{
 			JsonElement v;
-			return HasKey(key) && (v = values[key]).ValueKind == JsonValueKind.Number ? v.GetInt32() : 0;
+			return TryGet(key, JsonValueKind.Number, out v) ? v.GetInt32() : 0;
 		}
 
 		public static void SetString(string key, string value) { Set(key, value); }
@@ -122,7 +129,7 @@ namespace UnityEngine
 		public static string GetString(string key)
 		{
 			JsonElement v;
-			return HasKey(key) && (v = values[key]).ValueKind == JsonValueKind.String ? v.GetString() : "";
+			return TryGet(key, JsonValueKind.String, out v) ? v.GetString() : "";
 		}
 	}
 

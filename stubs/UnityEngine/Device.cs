@@ -23,7 +23,6 @@ namespace UnityEngine
 			StartedActivities.Clear();
 			AdsCalls.Clear();
 			interstitialCached = false;
-			TouchScreenKeyboard.current = null;
 		}
 
 		static readonly Dictionary<string, int> Gravity = new Dictionary<string, int>
@@ -39,7 +38,7 @@ namespace UnityEngine
 			throw new Exception("java.lang.NoSuchFieldError: " + className + "." + field);
 		}
 
-		internal static object Call(AndroidJavaObject target, string method, object[] args, bool isStatic)
+		internal static object Call(AndroidJavaObject target, string method, object[] args)
 		{
 			string key = target.className + "." + method;
 			if (target.className == "com.gi.adslibrary.AdsLibBinding")
@@ -77,18 +76,18 @@ namespace UnityEngine
 
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-		public void Call(string methodName, params object[] args) { Device.Call(this, methodName, args, false); }
+		public void Call(string methodName, params object[] args) { Device.Call(this, methodName, args); }
 
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
-			return (ReturnType)Device.Call(this, methodName, args, false);
+			return (ReturnType)Device.Call(this, methodName, args);
 		}
 
-		public void CallStatic(string methodName, params object[] args) { Device.Call(this, methodName, args, true); }
+		public void CallStatic(string methodName, params object[] args) { Device.Call(this, methodName, args); }
 
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args)
 		{
-			return (ReturnType)Device.Call(this, methodName, args, true);
+			return (ReturnType)Device.Call(this, methodName, args);
 		}
 
 		public FieldType GetStatic<FieldType>(string fieldName) { return (FieldType)Device.GetStatic(className, fieldName); }

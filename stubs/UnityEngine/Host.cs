@@ -35,6 +35,8 @@ namespace UnityEngine
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Component> components = new List<Component>();
+		/// <summary>Components whose Awake/OnEnable/OnDisable waits for the end of a build.</summary>
+		static readonly List<Component> pending = new List<Component>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
@@ -62,6 +64,7 @@ namespace UnityEngine
 				if (go.transform.parentValue == null) DestroyNow(go);
 			objects.Clear();
 			components.Clear();
+			pending.Clear();
 			coroutines.Clear();
 			invokes.Clear();
 			destroys.Clear();
@@ -90,6 +93,7 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 			Random.source = new System.Random(0);
 			Device.Reset();
+			TouchScreenKeyboard.current = null;
 			AudioListener.volume = 1f;
 		}
 
@@ -102,7 +106,7 @@ namespace UnityEngine
 			else objects.Add(go);
 		}
 
-		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.destroyed).ToArray(); }
+		internal static IEnumerable<GameObject> SceneObjects() { return objects.ToArray(); }
 
 		/// <summary>Builds scene objects: Awake and OnEnable wait until the build ends, so that a
 		/// script finds every object and inspector field that the scene holds, as at a level load.</summary>
@@ -121,8 +125,10 @@ namespace UnityEngine
 			{
 				if (disposed) return;
 				disposed = true;
-				if (--deferDepth == 0)
-					foreach (Component c in components.ToArray()) Refresh(c);
+				if (--deferDepth > 0) return;
+				Component[] todo = pending.OrderBy(c => c.order).ToArray();
+				pending.Clear();
+				foreach (Component c in todo) Refresh(c);
 			}
 		}
 
@@ -144,7 +150,12 @@ namespace UnityEngine
 		/// <summary>Awake on first activation, then OnEnable/OnDisable as the component goes live or not.</summary>
 		internal static void Refresh(Component c)
 		{
-			if (deferDepth > 0 || c.destroyed || c.gameObject.isAsset) return;
+			if (c.destroyed || c.gameObject.isAsset) return;
+			if (deferDepth > 0)
+			{
+				if (!pending.Contains(c)) pending.Add(c);
+				return;
+			}
 			if (!c.gameObject.activeInHierarchy)
 			{
 				if (c.enabledCalled) { c.enabledCalled = false; Messages.Engine(c, "OnDisable"); }

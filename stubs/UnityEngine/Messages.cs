@@ -44,11 +44,6 @@ namespace UnityEngine
 				args = new object[] { m[1].GetParameters()[0].ParameterType == typeof(float) ? Convert.ToSingle(arg) : arg };
 			}
 			else if (m[0] != null) chosen = m[0];
-			else if (!withArg && m[1] != null && m[1].GetParameters()[0].IsOptional)
-			{
-				chosen = m[1];
-				args = new object[] { m[1].GetParameters()[0].DefaultValue };
-			}
 			if (chosen == null) return false;
 			try
 			{
