@@ -64,9 +64,8 @@ public class ManagerMovil : UIDragDropItem
 		boxCollider.size = new Vector3(myBigBoxCollider.size.x, myBigBoxCollider.size.y,myBigBoxCollider.size.z);
 		boxCollider.center = new Vector3(myBigBoxCollider.center.x, myBigBoxCollider.center.y, myBigBoxCollider.center.z);
 
-		// Finds the first Animation in this object or its children, which is the newly added
-		// mobile.
-		Animation movilAnimation = gameObject.GetComponentInChildren<Animation>();
+		// Finds the Animation of the newly added mobile.
+		Animation movilAnimation = currentMovil.GetComponentInChildren<Animation>();
 		Debug.Log(movilAnimation);
 
 		if (movilAnimation != null)

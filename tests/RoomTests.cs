@@ -172,7 +172,8 @@ public class RoomTests : CareTest
 	public void RoomItemsAmuseTheBabyAndTheDecorChanges()
 	{
 		GameObject toy = null, movil = null, belly = null, globo = null, crib = null, sheet = null, floor = null;
-		Host.Prefabs["Prefabs/movil_2"] = () => { GameObject m = new GameObject("movil_2", typeof(Animation)); m.animation["gira"].speed = 1; m.AddComponent<BoxCollider>().size = new Vector3(400, 300, 1); return m; };
+		foreach (string name in new[] { "movil_2", "movil_3" })
+			Host.Prefabs["Prefabs/" + name] = () => { GameObject m = new GameObject(name, typeof(Animation)); m.animation["gira_" + name].speed = 1; m.AddComponent<BoxCollider>().size = new Vector3(400, 300, 1); return m; };
 		Load(2, () =>
 		{
 			toy = Make("juguete", lunch, typeof(UI2DSprite), typeof(Animation), typeof(AudioSource), typeof(ManagerJuguete));
@@ -210,7 +211,11 @@ public class RoomTests : CareTest
 		bebe.Play("bebe_idle");
 		UICamera.Notify(movil, "OnClick", null);
 		Assert.True(Is(bebe, "bebe_sonrie"));
-		Assert.Equal(new[] { "gira", "gira" }, movil.GetComponentInChildren<Animation>().Played.ToArray());
+		Assert.Equal(new[] { "gira_movil_2", "gira_movil_2" }, movil.GetComponentInChildren<Animation>().Played.ToArray());
+		Animation first = movil.GetComponentInChildren<Animation>();
+		Choose("movil_3", movil, "setMovil");
+		Assert.Equal(2, first.Played.Count);
+		Assert.Equal(new[] { "gira_movil_3" }, movil.GetComponentsInChildren<Animation>().Last().Played.ToArray());
 
 		UICamera.Notify(belly, "OnDrag", new Vector2(5, 0));
 		Assert.True(Is(bebe, "bebe_cosquillas"));
