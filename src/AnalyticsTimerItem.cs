@@ -1,3 +1,4 @@
+using GameAnalyticsSDK;
 using UnityEngine;
 
 public class AnalyticsTimerItem : MonoBehaviour {
@@ -65,6 +66,8 @@ public class AnalyticsTimerItem : MonoBehaviour {
 		if (itemName != null) {
 			if (timerActive) {
 				timerActive = false;
+				if (actualLimit != -1)
+					GA_Design.NewEvent(itemName, actualLimit);
 			}
 		}
 	}

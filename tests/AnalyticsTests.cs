@@ -45,22 +45,31 @@ public class AnalyticsTests : GameTest
 	}
 
 	[Fact]
-	public void SelectingAnItemTimesItAndEndsTheExclusiveOnes()
+	public void SelectingAnItemTimesItAndEndsTheExclusiveOnesWithTheLimitTheyReached()
 	{
 		GameObject other = null, item = null;
 		Host.Build(() =>
 		{
-			other = Make("other", null, typeof(AnalyticsTimerItem));
+			other = Make("other", null, typeof(AnalyticsTimerItem), typeof(AnalyticsExcluyentChecker));
 			item = Make("item", null, typeof(AnalyticsTimerItem), typeof(AnalyticsExcluyentChecker));
 			item.GetComponent<AnalyticsExcluyentChecker>().itemsExcluyents = new[] { other };
+			other.GetComponent<AnalyticsExcluyentChecker>().itemsExcluyents = new[] { item };
+			other.GetComponent<AnalyticsTimerItem>().timeLimits = new[] { 1, 2, 5 };
 			item.GetComponent<AnalyticsTimerItem>().timeLimits = new[] { 1 };
 		});
 		other.GetComponent<AnalyticsTimerItem>().initTimer("other");
-		Host.Step();
+		Host.Run(2.5f);
 
+		item.GetComponent<AnalyticsTimerItem>().itemName = "item";
 		item.GetComponent<AnalyticsExcluyentChecker>().selectItem();
 
 		Assert.True(item.GetComponent<AnalyticsTimerItem>().timerActive);
 		Assert.False(other.GetComponent<AnalyticsTimerItem>().timerActive);
+		Assert.Equal("other", GA_Wrapper.Events[0].eventID);
+		Assert.Equal(2f, GA_Wrapper.Events[0].eventValue);
+
+		other.GetComponent<AnalyticsExcluyentChecker>().selectItem();
+		Assert.False(item.GetComponent<AnalyticsTimerItem>().timerActive);
+		Assert.Single(GA_Wrapper.Events);
 	}
 }
