@@ -61,6 +61,13 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 	
 	public void checkAdsIntersital(int scene)
 	{
+		if (scenesThatNotShowAds.Contains(scene))
+			return;
+		currentScenesBetweenAds++;
+		if (currentScenesBetweenAds >= numberOfScenesBetweenAds && obtainTimeFromLastAd() >= timeBetweenAds) {
+			currentScenesBetweenAds = 0;
+			intersitialWithDelay();
+		}
 	}
 	
 	IEnumerator Configure()
@@ -95,6 +102,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 		// On failure the response is empty, and parsing goes ahead with that empty string.
 		Dictionary<string, string> adsConf = JsonMapper.ToObject<Dictionary<string, string>>( response );
 		parseJsonAdsConf( adsConf );
+		cacheIntersital();
 	}
 	
 	/// <summary>

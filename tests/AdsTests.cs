@@ -25,7 +25,36 @@ public class AdsTests : GameTest
 		Assert.Equal(new List<int> { 1, 8 }, Get(ads, "scenesThatNotShowAds"));
 		Assert.Contains("loadAdsConfig False", Device.AdsCalls);
 		Assert.Contains("stopServingAds", Device.AdsCalls);
+		Assert.Equal("cacheInterstitial", Device.AdsCalls.Find(c => c.Contains("Interstitial")));
+
+		// Scene 0 counted one scene; home and knit are excluded; the second counted scene shows the
+		// cached interstitial timeToShowAds later, and caches the next.
+		Host.SceneBuilder = level => Make("UI Root", null, typeof(UIRoot), typeof(UIManager));
+		StartScene(1);
+		StartScene(8);
+		StartScene(9);
+		Host.Run(3.4f);
+		Assert.DoesNotContain("showCachedInterstitial", Device.AdsCalls);
+		Host.Run(0.2f);
+		Assert.Equal(new[] { "cacheInterstitial", "showCachedInterstitial", "cacheInterstitial" }, Device.AdsCalls.FindAll(c => c.Contains("Interstitial")));
+		Assert.Contains("Navigation:AD", Events());
+
+		// Two more counted scenes within timeBetweenAds show nothing; after it, with "all" bought, neither.
+		StartScene(9);
+		StartScene(9);
+		Host.Run(60f);
+		PlayerPrefs.SetInt(UIManager.inAppIDAll, 1);
+		StartScene(9);
+		Host.Run(4f);
+		Assert.Single(Device.AdsCalls.FindAll(c => c == "showCachedInterstitial"));
 		Assert.Empty(Host.Exceptions);
+	}
+
+	static void StartScene(int level)
+	{
+		Application.LoadLevel(level);
+		Host.Step();
+		GameObject.Find("UI Root").GetComponent<UIManager>().startedScene();
 	}
 
 	[Fact]
