@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using Prime31;
 using UnityEngine;
 using Xunit;
 
@@ -89,7 +87,7 @@ public class HomeTests : GameTest
 		Host.Run(0.6f);
 		Assert.Null(GameObject.Find("popUpInfo"));
 
-		GoogleIABManager.ReportInventory(new List<GooglePurchase> { new GooglePurchase { productId = "com.elvetec.mynewbaby2.negra" } });
+		PlayerPrefs.SetInt("com.elvetec.mynewbaby2.negra", 1);
 		Application.LoadLevel(1);
 		Host.Run(0.1f);
 		Assert.NotNull(GameObject.Find("UI Root/Rubia/nombre/purcharse"));
@@ -97,7 +95,7 @@ public class HomeTests : GameTest
 		Assert.Equal("Negra", UIManager.selectedMom);
 		Assert.NotNull(GameObject.Find("MenuPop(Clone)"));
 
-		GoogleIABManager.ReportInventory(new List<GooglePurchase> { new GooglePurchase { productId = UIManager.inAppIDAll } });
+		PlayerPrefs.SetInt(UIManager.inAppIDAll, 1);
 		Application.LoadLevel(1);
 		Host.Run(0.1f);
 		Assert.Null(GameObject.Find("UI Root/Rubia/nombre/purcharse"));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using LitJson;
-using Prime31;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -191,6 +190,7 @@ public class StoreTests : GameTest
 	public void OwnedProductsAreRestoredAndTheirLocksGo()
 	{
 		GameObject rubia = null, restore = null;
+		IAP.OwnedProducts.Add(Negra);
 		Host.Build(() =>
 		{
 			Make("UI Root", null, typeof(UIRoot), typeof(UIRootScene1));
@@ -201,8 +201,8 @@ public class StoreTests : GameTest
 		Host.Run(0.1f);
 		Assert.False(restore.GetComponent<BoxCollider>().enabled || restore.GetComponent<UIButtonMessage>().enabled);
 
-		GoogleIABManager.ReportInventory(new List<GooglePurchase> { new GooglePurchase { productId = Negra } });
 		Assert.Equal(1, PlayerPrefs.GetInt(Negra));
+		Assert.False(PlayerPrefs.HasKey(Rubia));
 		GameObject negra = null;
 		Host.Build(() => negra = Lock("Negra", "purcharse", typeof(PurchaseItemHome)));
 

@@ -14,11 +14,11 @@ namespace Prime31
 
 		private List<Action> pendingAnswers = new List<Action>();
 
-		// Host-facing: a test reports the purchases that the store holds, as an inventory query does.
-		public static void ReportInventory(List<GooglePurchase> purchases)
+		// Raises the answer of an inventory query: the purchases that the store holds and the skus asked.
+		internal static void InventoryQueried(List<GooglePurchase> purchases, List<GoogleSkuInfo> skus)
 		{
 			if (queryInventorySucceededEvent != null)
-				queryInventorySucceededEvent(purchases, new List<GoogleSkuInfo>());
+				queryInventorySucceededEvent(purchases, skus);
 		}
 
 		// Queues a store answer; it is delivered in this object's next Update.
