@@ -29,7 +29,6 @@ public class AdsTests : GameTest
 
 		// Scene 0 counted one scene; home and knit are excluded; the second counted scene shows the
 		// cached interstitial timeToShowAds later, and caches the next.
-		Host.SceneBuilder = level => Make("UI Root", null, typeof(UIRoot), typeof(UIManager));
 		StartScene(1);
 		StartScene(8);
 		StartScene(9);
@@ -48,13 +47,6 @@ public class AdsTests : GameTest
 		Host.Run(4f);
 		Assert.Single(Device.AdsCalls.FindAll(c => c == "showCachedInterstitial"));
 		Assert.Empty(Host.Exceptions);
-	}
-
-	static void StartScene(int level)
-	{
-		Application.LoadLevel(level);
-		Host.Step();
-		GameObject.Find("UI Root").GetComponent<UIManager>().startedScene();
 	}
 
 	[Fact]

@@ -29,10 +29,7 @@ public class AnalyticsTests : GameTest
 	public void ASceneStartTracksTheMotherBeingPlayed()
 	{
 		UIManager.selectedMom = "Negra";
-		Host.SceneBuilder = level => Make("UI Root", null, typeof(UIRoot), typeof(UIManager));
-		Application.LoadLevel(ScenesConstants.SCENE_HOMECOLLECTION);
-		Host.Step();
-		GameObject.Find("UI Root").GetComponent<UIManager>().startedScene();
+		StartScene(ScenesConstants.SCENE_HOMECOLLECTION);
 		Assert.Contains("PlayInScene:CLAIRE", Events());
 	}
 

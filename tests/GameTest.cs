@@ -124,6 +124,15 @@ public abstract class GameTest : IDisposable
 		UICamera.Notify(item, "OnPress", false);
 	}
 
+	/// <summary>Loads a level whose scene holds only a bare UI Root, and starts it as its root does.</summary>
+	protected static void StartScene(int level)
+	{
+		Host.SceneBuilder = _ => Make("UI Root", null, typeof(UIRoot), typeof(UIManager));
+		Application.LoadLevel(level);
+		Host.Step();
+		GameObject.Find("UI Root").GetComponent<UIManager>().startedScene();
+	}
+
 	protected static string[] Events()
 	{
 		return GA_Wrapper.Events.Select(e => e.eventID).ToArray();
