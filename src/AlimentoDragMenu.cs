@@ -73,14 +73,12 @@ public class AlimentoDragMenu : UIDragDropItem {
 
 	private void AddFood(){
 	
-		GameObject food = Instantiate (Resources.Load ("Prefabs/alimento_vaso_batidora", typeof(GameObject))) as GameObject;
+		GameObject food = NGUITools.AddChild (this.vaso, Resources.Load ("Prefabs/alimento_vaso_batidora", typeof(GameObject)) as GameObject);
 
 		UI2DSprite foodSprite = food.GetComponent<UI2DSprite> ();
 		// The cup version of the sprite must share the menu sprite's name under Sprites/batidora.
 		Sprite mySprite = Resources.Load<Sprite>("Sprites/batidora/"+this.mySprite.sprite2D.name) as Sprite;
 		foodSprite.sprite2D = mySprite;
-
-		food = NGUITools.AddChild (this.vaso, food);
 
 		Vector3 tempLocalPosition = food.transform.localPosition;
 		// Scatters the food within 120 by 80 units around the cup's centre.

@@ -7,7 +7,7 @@ public class AnalyticsItemSelectable : MonoBehaviour
 
 	// Use this for initialization
 	void Awake () {
-		if (itemName == null) {
+		if (string.IsNullOrEmpty (itemName)) {
 			itemName = gameObject.name;
 		}
 		analyticsEC = gameObject.GetComponent<AnalyticsExcluyentChecker> ();

@@ -136,6 +136,7 @@ public class AnalyticsManager_old: MonoBehaviour {
 	void Update () {
 		// Seconds since Awake, read by checkSessionTime.
 		timeSession += Time.deltaTime;
+		checkSessionTime ();
 	}
 
 	public void eventShowPopUpPurchase() {

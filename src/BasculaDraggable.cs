@@ -19,8 +19,6 @@ public class BasculaDraggable : MenuItemDraggable
 		
 		bascula = GameObject.Find ("m_bascula");
 		
-		// The camera status is read once here, so ActivarBascula toggles against the value from
-		// Start.
 		statusCamera = uiRoot2.statusCamera;
 		
 		myGameObject = gameObject;
@@ -44,15 +42,14 @@ public class BasculaDraggable : MenuItemDraggable
 	}
 	
 	/// <summary>
-	/// Switches the camera to status 3, or to 0 if the status read at Start was already 3, then
-	/// plays Hide.
+	/// Switches the camera to status 3, or to 0 if it is already 3, then plays Hide.
 	/// </summary>
 	public void ActivarBascula ()
 	{
 		uiRoot2.hideAll ();
 		
 
-		if (statusCamera != 3) {
+		if (uiRoot2.statusCamera != 3) {
 			uiRoot2.setStatusCamera (3);
 		} else {
 			uiRoot2.setStatusCamera (0);

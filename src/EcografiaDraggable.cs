@@ -19,8 +19,6 @@ public class EcografiaDraggable : MenuItemDraggable
 		
 		ecografo = GameObject.Find ("m_ecografo");
 		
-		// The camera status is read once here, so ActivarEcografo toggles against the value from
-		// Start.
 		statusCamera = uiRoot2.statusCamera;
 		
 		myGameObject = gameObject;
@@ -44,15 +42,14 @@ public class EcografiaDraggable : MenuItemDraggable
 	}
 	
 	/// <summary>
-	/// Switches the camera to status 1, or to 0 if the status read at Start was already 1, then
-	/// plays Hide.
+	/// Switches the camera to status 1, or to 0 if it is already 1, then plays Hide.
 	/// </summary>
 	public void ActivarEcografo ()
 	{
 		Debug.Log("Inicia Entrada");
 		uiRoot2.hideAll ();
 		
-		if (statusCamera != 1) {
+		if (uiRoot2.statusCamera != 1) {
 			uiRoot2.setStatusCamera (1);
 		} else {
 			uiRoot2.setStatusCamera (0);

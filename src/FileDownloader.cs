@@ -260,12 +260,15 @@ public static class FileDownloader
 
     private static Texture2D GenerateTextureFromWWW( WWW www )
     {
-        if ( www == null || www.texture == null )
+        // Each read of www.texture makes a new texture, so it is read once and destroyed here.
+        Texture2D downloaded = www == null ? null : www.texture;
+        if ( downloaded == null )
             return null;
 
         // LoadImageIntoTexture replaces the size and pixels of this texture with the downloaded
         // image.
-        Texture2D texture = new Texture2D( www.texture.width, www.texture.height, TextureFormat.ARGB32, false );
+        Texture2D texture = new Texture2D( downloaded.width, downloaded.height, TextureFormat.ARGB32, false );
+        UnityEngine.Object.Destroy( downloaded );
         texture.filterMode = FilterMode.Trilinear;
         texture.wrapMode = TextureWrapMode.Clamp;
 

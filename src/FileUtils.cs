@@ -98,8 +98,8 @@ public static class IOUtils
 
         if ( string.IsNullOrEmpty( filename ) == false && ExistFile( filename ) )
         {
-            // Decoded as ASCII: any byte above 127 becomes '?'.
-            data = File.ReadAllText( filename, Encoding.ASCII );
+            // Decoded as UTF-8, as WriteFile( string, string ) writes it.
+            data = File.ReadAllText( filename, Encoding.UTF8 );
             return true;
         }
         return false;

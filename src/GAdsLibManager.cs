@@ -40,14 +40,15 @@ public class GAdsLibManager : MonoBehaviour {
     
 	/// <summary>
 	/// The private constructor prevents construction from outside; GetInstance creates the object
-	/// with new rather than AddComponent, so it is never attached to a GameObject.
+	/// with new rather than AddComponent, so it is never attached to a GameObject, and Unity's ==
+	/// null holds for it: the check is on the reference.
 	/// </summary>
 	private GAdsLibManager() {
 		Init();
 	}
 		
 	private static GAdsLibManager GetInstance() {
-		if(_instance == null) {
+		if((object)_instance == null) {
 			_instance = new GAdsLibManager ();
 		}
 		return _instance;

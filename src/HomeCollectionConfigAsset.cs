@@ -86,13 +86,14 @@ public class HomeCollectionConfigAsset : ScriptableObject
 	
 	/// <summary>
 	/// An empty id returns the default. An unknown id returns the default, or null when
-	/// useDefaultIfDoesNotExist is false. A missing list returns null.
+	/// useDefaultIfDoesNotExist is false, as it is for the default id itself, so a missing default
+	/// gives null. A missing list returns null.
 	/// </summary>
 	public HomeCollectionConfigItem GetHomeCollectionConfig(string id, bool useDefaultIfDoesNotExist=true)
 	{
 		if (string.IsNullOrEmpty(id))
 		{
-			return GetDefaultHomeCollectionConfig();
+			return useDefaultIfDoesNotExist ? GetDefaultHomeCollectionConfig() : null;
 		}
 		
 		HomeCollectionConfigItem homecollBuilder = null;

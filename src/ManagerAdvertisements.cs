@@ -107,7 +107,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 	
 	/// <summary>
 	/// Keys absent from the config keep their previous values; a present but non-numeric value
-	/// throws in Parse.
+	/// throws in Parse. Decimals are read with a dot on every device.
 	/// </summary>
 	private void parseJsonAdsConf( Dictionary< string, string > adsConf )
 	{
@@ -116,7 +116,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 		
 		string value;
 		if ( adsConf.TryGetValue( Param_timeToShowAds, out value ) ) { 
-			timeToShowAds = float.Parse( value );
+			timeToShowAds = float.Parse( value, System.Globalization.CultureInfo.InvariantCulture );
 		}
 		
 		if ( adsConf.TryGetValue( Param_numberOfScenesBetweenAds, out value ) ) { 
@@ -124,7 +124,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 		}
 		
 		if ( adsConf.TryGetValue( Param_timeBetweenAds, out value ) ) { 
-			timeBetweenAds = float.Parse( value );
+			timeBetweenAds = float.Parse( value, System.Globalization.CultureInfo.InvariantCulture );
 		}
 		
 		parseScenesThatNotShowAds( adsConf );

@@ -36,10 +36,11 @@ public class ManagerMusic : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resets index and slides the grid back to slot 0; while not paused this also calls playSong.
+	/// Stops the song and the dance, resets index and slides the grid back to slot 0.
 	/// </summary>
 	void OnDisable () {
 		index = 0;
+		this.stopSong ();
 		this.changeSong ();
 	}
 

@@ -168,7 +168,7 @@ public class ManagerVitaminas : UIDragDropItem{
 	}
 
 	void disableSprite(){
-		GetComponent<UI2DSprite>().enabled = true;
+		GetComponent<UI2DSprite>().enabled = false;
 		this.transform.localPosition = Vector3.zero;
 	}
 

@@ -34,8 +34,8 @@ public static class PathUtils
         if ( string.IsNullOrEmpty( fullPath ) )
             return null;
 
-        // A path with no '/' makes LastIndexOf return -1, and Substring then throws.
-        return fullPath.Substring( 0, fullPath.LastIndexOf( "/" ) );
+        // A path with no '/' has an empty path part.
+        return fullPath.Substring( 0, System.Math.Max( 0, fullPath.LastIndexOf( "/" ) ) );
     }
 
     public static string GetFileName( string fullPath )

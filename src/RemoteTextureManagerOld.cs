@@ -14,7 +14,7 @@ public class RemoteTextureManagerOld : SingletonGameObject<RemoteTextureManagerO
 	}
 
 	/// <summary>
-	/// On error the callback is never invoked, so callers get no notice of failure.
+	/// On error the callback gets a null texture and isError.
 	/// </summary>
 	private IEnumerator LoadTex(loadedTexture callback)
 	{
@@ -23,6 +23,7 @@ public class RemoteTextureManagerOld : SingletonGameObject<RemoteTextureManagerO
 		yield return www;
 		if (!string.IsNullOrEmpty(www.error) ) {
 			Debug.Log("Load TExError: " + www.error );
+			callback(null, true);
 		} else  {
 			Debug.Log ("Load TEx2 "+ www.texture );
 			Texture2D texCar = null;

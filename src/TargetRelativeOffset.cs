@@ -2,12 +2,13 @@ using UnityEngine;
 
 public class TargetRelativeOffset : UIManager {
 
-	GameObject objeto = GameObject.Find("UI Root");
+	GameObject objeto;
 
 	int pagina;
 
 	void Awake()
 	{
+		objeto = GameObject.Find("UI Root");
 		// Sub-scenes 1 to 3 shift the anchor left about one screen each; other values keep the
 		// offset.
 		if (currentSceneCunitaBaby == 1) {

@@ -15,8 +15,6 @@ public class TensiometroDraggable: MenuItemDraggable
         uiRoot2 = uiRoot.GetComponent<UIRootScene2>();
         tensiometro = GameObject.Find("m_tensiometro");
 
-        // Copied once here; ActivarTensiometro compares against this copy, not uiRoot2's later
-        // value.
         statusCamera = uiRoot2.statusCamera;
         myGameObject = base.gameObject;
         myUI2DSprite = myGameObject.GetComponent<UI2DSprite>();
@@ -41,8 +39,8 @@ public class TensiometroDraggable: MenuItemDraggable
     {
         Debug.Log("Inicia Entrada");
         uiRoot2.hideAll();
-        // Status 2 switches to 0; any other stored status switches to 2.
-        if (statusCamera != 2)
+        // Status 2 switches to 0; any other status switches to 2.
+        if (uiRoot2.statusCamera != 2)
         {
             uiRoot2.setStatusCamera(2);
         }

@@ -45,13 +45,17 @@ public class Texture2DLoaderManager : SingletonGameObject<Texture2DLoaderManager
             TextureRequestInfo requestInfo = pendingTexturesQueue.Dequeue();
 
             string fileName = requestInfo.fileName;
-            // A request whose fileName is already in flight is dequeued and dropped, so its
-            // callback is never called.
+            // A request whose fileName is already in flight goes back in the queue, to start once
+            // that one has finished.
             if ( string.IsNullOrEmpty( fileName ) == false && currentRequestedTexturesDict.ContainsKey( fileName ) == false )
             {
                 currentRequestedTexturesDict.Add( fileName, requestInfo );
 
                 LoadTexture( requestInfo.path, requestInfo.fileName, requestInfo.version );
+            }
+            else if ( string.IsNullOrEmpty( fileName ) == false )
+            {
+                pendingTexturesQueue.Enqueue( requestInfo );
             }
         }
     }

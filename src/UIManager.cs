@@ -539,6 +539,7 @@ public class UIManager : MonoBehaviour {
 						Resources.UnloadAsset(child.sprite2D);
 						Resources.UnloadAsset(child.mainTexture);
 						child.sprite2D = new2dSprite;
+						if (makePixelPerfect) child.MakePixelPerfect();
 					}
 					else {
 						Debug.Log("Sprite No he encontrado; " + pathBase + newSpriteName);	

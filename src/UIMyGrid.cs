@@ -106,12 +106,11 @@ public class UIMyGrid : UIWidgetContainer
                     float w = list[i - 1].GetComponent<UI2DSprite>().localSize.y;
                     Vector3 f = list[i - 1].transform.localPosition;
                     var z = t.localPosition.z;
-                    // Both branches keep x at 0. Horizontal gives y = -(h + gap + prevY), which
-                    // flips sign each step: prevY 0, h 100, gap 200 gives -300, then +0 for the
-                    // next with h 100... Vertical gives y = prevY - h - gap: 0, -300, -600.
+                    // Both branches keep x at 0 and give y = prevY - h - gap: with h 100 and gap
+                    // 200, 0, -300, -600.
                     if (arrangement == Arrangement.Horizontal)
                     {
-                        pos = new Vector3(0, -(w + pixelsBetweenObject + f.y), z);
+                        pos = new Vector3(0, -(w + pixelsBetweenObject) + f.y, z);
                     }
                     else
                     {

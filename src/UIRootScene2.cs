@@ -118,9 +118,9 @@ public class UIRootScene2 : UIManager{
 				managerTensiometro.show();
 				zoomCamera (3.0f, new Vector3(-773,1362,0));
 			}else if(newStatusCamera == 3){//Zoom Bascula
-				// Going from ultrasound or gauge to the scale zooms out first; finishedZoom then
-				// shows the scale once the tween ends.
-				if(statusCamera == 1 || statusCamera == 2){
+				// Going from ultrasound, gauge or sponge to the scale zooms out first;
+				// finishedZoom then shows the scale once the tween ends.
+				if(statusCamera == 1 || statusCamera == 2 || statusCamera == 4){
 					zoomCamera(1.0f, new Vector3(1,0,0));
 				}else{
 					managerBascula.show();

@@ -40,7 +40,7 @@ public class UIRootScene3 : UIManager {
 	}
 
 	/// <summary>
-	/// Any panel tap first closes both the iPod and cravings, then toggles cravings; isOpen holds
+	/// Any panel tap first closes both the iPod and cravings, then toggles cravings; wasOpen holds
 	/// the state from before hideAll.
 	/// </summary>
 	private void touchApple(GameObject _btnApple) {
@@ -49,11 +49,12 @@ public class UIRootScene3 : UIManager {
 		Mom.collider.enabled = false;
 
 		this.btnApple = _btnApple;
+		bool wasOpen = this.isOpen;
 		this.hideAll ();
 
 		if (this.menuLateral != null) {
 
-			if(this.isOpen){
+			if(wasOpen){
 				this.hidePanelAntojos();
 			}else{
 				this.showPanelAntojos();

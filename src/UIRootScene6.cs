@@ -20,14 +20,12 @@ public class UIRootScene6 : UIManager
 	
 	private int resHeight;
 	private int resWidth;
-	private string _pathImage;
+	private string _pathImage = "screenshot.png";
 	
 	void Start ()
 	{
 		
-		Botones = GameObject.Instantiate(Botones_Android)as GameObject;
-		// AddChild overwrites the instance reference with a new empty child of uiRoot.
-		Botones = NGUITools.AddChild(uiRoot);
+		Botones = NGUITools.AddChild(uiRoot, Botones_Android);
 		
 		setNamesFinalScene(text1, text2, textAnd);
 		
@@ -109,6 +107,10 @@ public class UIRootScene6 : UIManager
 		screenImage.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
 		screenImage.Apply ();
 		System.IO.File.WriteAllBytes (pathImage, screenImage.EncodeToPNG ());
+		cameraPhoto.targetTexture = null;
+		RenderTexture.active = null;
+		Destroy (renderTexture);
+		Destroy (screenImage);
 		return pathImage;
 	}
 }

@@ -139,6 +139,12 @@ public class ActivitiesTests : GameTest
 		Assert.True(Mom.GetCurrentAnimatorStateInfo(0).IsName("acepta_vitaminas"));
 		Assert.Equal(2, Shown());
 		Assert.True(Craving() >= 0);
+
+		// The apple again closes the panel.
+		root.SendMessage("touchApple", apple);
+		Host.Run(1.1f);
+		Assert.Equal(1000f, root.GetComponent<UIRootScene3>().menuLateral.transform.localPosition.x, 1);
+		Assert.True(nube.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("nube1_fadeout"));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -189,6 +195,13 @@ public class ActivitiesTests : GameTest
 		int played = player.Played.Count;
 		grid.SendMessage("nextSong");
 		Assert.Equal(played, player.Played.Count);
+
+		// Closing the player while a song plays stops it and the dance.
+		grid.SendMessage("play", play);
+		Assert.True(player.isPlaying);
+		root.SendMessage("touchApple", apple);
+		Assert.False(player.isPlaying);
+		Assert.Equal(-1, Mom.GetInteger("Song"));
 		Assert.Empty(Host.Exceptions);
 	}
 

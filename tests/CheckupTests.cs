@@ -333,6 +333,7 @@ public class CheckupTests : GameTest
 		Assert.Equal("termometro_luz_roja", luz.sprite2D.name);
 
 		GivePill();
+		Assert.False(pill.GetComponent<UI2DSprite>().enabled);
 		Assert.Equal("vit_subir_01", Last(barra));
 		Assert.True(Is(madre, "acepta_vitaminas_02"));
 		Assert.Equal(0.66f, fiebre.alpha);
@@ -394,6 +395,17 @@ public class CheckupTests : GameTest
 		Assert.Null(GameObject.FindWithTag("bola_tension"));
 		Assert.False(valve.GetComponent<BoxCollider>().enabled);
 		Assert.True(madre.GetComponent<Animator>().GetBool("enablePataditas"));
+
+		// The scale, touched in the sponge's zoom, shows once the view zooms out.
+		Hold(sponge, Vector2.zero);
+		Host.Run(1.1f);
+		Assert.Equal(4, root.statusCamera);
+		root.gameObject.SendMessage("touchBascula", bascula);
+		Assert.NotEqual("bascula_entra", Last(bascula));
+		Host.Run(1.1f);
+		Assert.Equal(Vector3.one, bkg.localScale);
+		Assert.Equal(Vector3.one, madre.transform.localScale);
+		Assert.Equal("bascula_entra", Last(bascula));
 	}
 
 	[Fact]
@@ -429,6 +441,7 @@ public class CheckupTests : GameTest
 		Release(pill);
 		Host.Run(0.6f);
 		Assert.Equal(Vector3.zero, pill.transform.localPosition);
+		Assert.False(pill.GetComponent<UI2DSprite>().enabled);
 		Assert.DoesNotContain("vit_subir_02", barra.GetComponent<Animation>().Played);
 		GivePill();
 		GivePill();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -138,9 +139,14 @@ public class DressUpTests : GameTest
 	{
 		Load(4, Scene4);
 		Assert.True(Pressed(mama, 3));
+		UIMyGrid grid = Panel("5_bebe").GetComponent<UIMyGrid>();
+		grid.sorted = true;
+		for (int i = 0; i < 3; i++) Make("item" + i, grid.gameObject, typeof(UI2DSprite)).GetComponent<UI2DSprite>().height = 100;
 
 		root.SendMessage("touchChangeMenu", bebeTab);
 		Host.Run(1.5f);
+		// The panel's items stand in one column, each below the one before.
+		Assert.Equal(new[] { 0f, -300f, -600f }, grid.transform.Cast<Transform>().Select(t => t.localPosition.y));
 		Assert.True(bebe.gameObject.activeSelf);
 		Assert.False(mama.gameObject.activeSelf);
 		Assert.True(Pressed(bebe, 4));
@@ -274,6 +280,7 @@ public class DressUpTests : GameTest
 		Assert.Equal("Babe 1", text1.text);
 		Assert.Equal("Babe 2", text2.text);
 		Assert.True(textAnd != null);
+		Assert.Same(root.transform, GameObject.Find("Botones_Android(Clone)").transform.parent);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -190,6 +190,7 @@ public class KitchenTests : GameTest
 		Release(food);
 		Assert.Single(food.GetComponent<AudioSource>().Played);
 		Assert.Equal("fresa", cup.transform.GetChild(0).GetComponent<UI2DSprite>().sprite2D.name);
+		Assert.Same(cup.transform, GameObject.Find("alimento_vaso_batidora(Clone)").transform.parent);
 		Assert.Same(menu.transform, food.transform.parent);
 
 		blender.SendMessage("OnPressButton");

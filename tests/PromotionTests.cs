@@ -125,7 +125,7 @@ public class PromotionTests : GameTest
 	[Fact]
 	public void OfflineTheCachedConfigAndImagesAreUsed()
 	{
-		Serve(ConfigUrl, Config(HomeItem));
+		Serve(ConfigUrl, Config(HomeItem.Replace("example/a", "example/á")));
 		ServeImage("https://cdn.example/b/a.png", 4);
 		ServeImage("https://cdn.example/b/b.png", 6);
 		Boot(HomeItem);
@@ -134,10 +134,19 @@ public class PromotionTests : GameTest
 		Host.Reset();	// the next start of the app, offline (the data folder stays)
 		Boot(HomeItem.Replace("store.", "old."));
 		HomeCollectionButton[] buttons = VisitMoreApps();
-		Assert.Equal(new[] { "http://store.example/a", "http://store.example/b" }, Urls(buttons));
+		Assert.Equal(new[] { "http://store.example/á", "http://store.example/b" }, Urls(buttons));
 		Assert.Equal(4, Width(buttons[0].buttonImage));
 		Assert.Equal(6, Width(buttons[1].buttonImage));
 		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AConfigWithoutADefaultGivesNoneForAnUnknownId()
+	{
+		HomeCollectionConfigAsset asset = ScriptableObject.CreateInstance<HomeCollectionConfigAsset>();
+		Assert.True(asset.ImportFromJsonString(Config(HomeItem).Replace("\"defaultConfigId\":\"Android\",", "")));
+		Assert.Null(asset.GetHomeCollectionConfig("AndroidB"));
+		Assert.Equal("Android", asset.GetHomeCollectionConfig("Android").id);
 	}
 
 	static bool Playing(Component c, string state) { return c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state); }
