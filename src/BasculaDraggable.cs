@@ -3,7 +3,6 @@ using UnityEngine;
 public class BasculaDraggable : MenuItemDraggable
 {
 
-	private int statusCamera;
 	private GameObject myGameObject;
 	private UI2DSprite myUI2DSprite;
 	private GameObject uiRoot;
@@ -18,8 +17,6 @@ public class BasculaDraggable : MenuItemDraggable
 		uiRoot2 = uiRoot.GetComponent<UIRootScene2> ();
 		
 		bascula = GameObject.Find ("m_bascula");
-		
-		statusCamera = uiRoot2.statusCamera;
 		
 		myGameObject = gameObject;
 		myUI2DSprite = myGameObject.GetComponent<UI2DSprite> ();

@@ -3,7 +3,6 @@ using UnityEngine;
 public class EcografiaDraggable : MenuItemDraggable
 {
 	
-	private int statusCamera;
 	private GameObject myGameObject;
 	private UI2DSprite myUI2DSprite;
 	private GameObject uiRoot;
@@ -18,8 +17,6 @@ public class EcografiaDraggable : MenuItemDraggable
 		uiRoot2 = uiRoot.GetComponent<UIRootScene2> ();
 		
 		ecografo = GameObject.Find ("m_ecografo");
-		
-		statusCamera = uiRoot2.statusCamera;
 		
 		myGameObject = gameObject;
 		myUI2DSprite = myGameObject.GetComponent<UI2DSprite> ();

@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class TensiometroDraggable: MenuItemDraggable
 {
-    int statusCamera;
     GameObject myGameObject;
     UI2DSprite myUI2DSprite;
     GameObject uiRoot;
@@ -15,7 +14,6 @@ public class TensiometroDraggable: MenuItemDraggable
         uiRoot2 = uiRoot.GetComponent<UIRootScene2>();
         tensiometro = GameObject.Find("m_tensiometro");
 
-        statusCamera = uiRoot2.statusCamera;
         myGameObject = base.gameObject;
         myUI2DSprite = myGameObject.GetComponent<UI2DSprite>();
         base.Start();
