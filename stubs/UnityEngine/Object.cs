@@ -107,8 +107,6 @@ namespace UnityEngine
 			}
 			return found.ToArray();
 		}
-
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
 	}
 
 	/// <summary>Copies a GameObject hierarchy with its components, as Instantiate does: fields that
