@@ -6,7 +6,7 @@ public class Splash : MonoBehaviour {
 	
 	private void finishFadeOut() {
 		
-		Application.LoadLevel (1);
+		Application.LoadLevel (ScenesConstants.SCENE_HOME);
 		
 	}
 }
