@@ -141,11 +141,11 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 		
 		string value;
 		if ( adsConf.TryGetValue( Param_interstitialInSplash, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 0 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_SPLASH );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInHome, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 1 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_HOME );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInMommyMedicalCare, out value ) && value == "false" ) { 
@@ -155,27 +155,27 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInActivitiesMommy, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 3 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_ACTIVITIES_MOMMY );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInMaternityDressUp, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 4 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_MATERNITY_DRESS_UP );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInBabyCare, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 5 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_BABY_CARE );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInDressUp, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 6 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_DRESS_UP );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInBabyShower, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 7 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_BABY_SHOWER );
 		}
 		
 		if ( adsConf.TryGetValue( Param_interstitialInKnit, out value ) && value == "false" ) { 
-			scenesThatNotShowAds.Add( 8 );
+			scenesThatNotShowAds.Add( ScenesConstants.SCENE_KNIT );
 		}
 	}
 	
