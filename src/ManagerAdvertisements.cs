@@ -51,7 +51,7 @@ public class ManagerAdvertisements : SingletonGameObject<ManagerAdvertisements> 
 	
 	public void init()
 	{
-		base.StartCoroutine("Configure");
+		StartCoroutine("Configure");
 	}
 	
 	public void checkAdsBanner(int scene)
