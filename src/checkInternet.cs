@@ -41,9 +41,9 @@ public class checkInternet : MonoBehaviour
             {
 
 
-                bool isSuccessTwo = (int)resp.StatusCode < 299 && (int)resp.StatusCode >= 200;
+                bool isSuccessStatus = (int)resp.StatusCode < 299 && (int)resp.StatusCode >= 200;
                 
-                if (isSuccessTwo)
+                if (isSuccessStatus)
                 {
                     isSuccess = true;
                 }
