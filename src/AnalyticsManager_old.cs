@@ -517,31 +517,31 @@ public class AnalyticsManager_old: MonoBehaviour {
 		GameSceneOptions gameScreenOption = GameSceneOptions.Home;
 		
 		switch (scene) {
-		case 1:
+		case ScenesConstants.SCENE_HOME:
 			gameScreenOption = GameSceneOptions.Home;
 			break;
 			
-		case 2:
+		case ScenesConstants.SCENE_MOMMY_MEDICAL_CARE:
 			gameScreenOption = GameSceneOptions.MommyMedicalCare;
 			break;
 			
-		case 3:
+		case ScenesConstants.SCENE_ACTIVITIES_MOMMY:
 			gameScreenOption = GameSceneOptions.ActivitiesMommy;
 			break;
 			
-		case 4:
+		case ScenesConstants.SCENE_MATERNITY_DRESS_UP:
 			gameScreenOption = GameSceneOptions.MaternityDressUp;
 			break;
 			
-		case 5:
+		case ScenesConstants.SCENE_BABY_CARE:
 			gameScreenOption = GameSceneOptions.BabyCare;
 			break;
 			
-		case 6:
+		case ScenesConstants.SCENE_DRESS_UP:
 			gameScreenOption = GameSceneOptions.DressUp;
 			break;
 			
-		case 7:
+		case ScenesConstants.SCENE_BABY_SHOWER:
 			gameScreenOption = GameSceneOptions.BabyShower;
 			break;
 		}
