@@ -104,7 +104,7 @@ public class LocalizationManager : ScriptableObject
 							// Rows shorter than the language column are logged and skipped instead
 							// of throwing.
 							if (vc.Length > currentLanguageIndex) {
-								string textString = (string) vc[currentLanguageIndex];
+								string textString = vc[currentLanguageIndex];
 								textTable.Add(keyString,textString);
 							} else {
 								Debug.LogError(vc[0]+" key in "+localizationTextAsset.name+" has empty value in the selected language"+currentLanguage);
