@@ -404,17 +404,17 @@ public class PopUpPurchase : MonoBehaviour
 		btnPurchaseAll.GetComponent<BoxCollider> ().enabled = true;
 				Sprite spriteAll = Resources.Load<Sprite> ("Sprites/tienda/banner_all_" + LocalizationManager.getInstance ().getLanguageLoaded ());
 		
-				UI2DSprite test = btnPurchaseAll.transform.FindChild ("imagenTextAll").GetComponent<UI2DSprite> ();
+				UI2DSprite bannerAll = btnPurchaseAll.transform.FindChild ("imagenTextAll").GetComponent<UI2DSprite> ();
 		
 				if (spriteAll == null) {
 						spriteAll = Resources.Load<Sprite> ("Sprites/tienda/banner_all_English");
 				}
 				
-				test.sprite2D = spriteAll;
+				bannerAll.sprite2D = spriteAll;
 
 
 
-                         		test.MakePixelPerfect ();
+                         		bannerAll.MakePixelPerfect ();
 
 
 				AnalyticsManager.GetInstance().TrackNavigation(AnalyticsNavigationType.STORE, null);
