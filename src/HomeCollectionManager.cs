@@ -669,7 +669,7 @@ public class HomeCollectionManager : SingletonGameObject<HomeCollectionManager>
 	/// <summary>
 	/// On error nothing is selected, so the button lists stay empty.
 	/// </summary>
-	private void OnJsonDownloadFinished(bool error, string failName, string response, bool readedFromServer)
+	private void OnJsonDownloadFinished(bool error, string fileName, string response, bool readedFromServer)
 	{
 		if(!error)
 		{
