@@ -10,7 +10,7 @@ public class MoreAppsButton : MonoBehaviour {
 	public void gotoHomeCollection()
 	{
 		// Level 9 is the home collection scene.
-		Application.LoadLevel(9);
+		Application.LoadLevel(ScenesConstants.SCENE_HOMECOLLECTION);
 	}
 
 
