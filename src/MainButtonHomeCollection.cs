@@ -11,16 +11,16 @@ public class MainButtonHomeCollection : MonoBehaviour {
 		if(!PersistenceManager.GetExecBool("HomeCollectionFirstTime"))
 		{
 			PersistenceManager.SaveExecBool("HomeCollectionFirstTime", true);
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 		else
 		{
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 	}
 	void LoadLevel(string _level)
 	{
 		
-		Application.LoadLevel(1);	
+		Application.LoadLevel(ScenesConstants.SCENE_HOME);	
 	}
 }
