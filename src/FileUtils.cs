@@ -151,7 +151,6 @@ public static class IOUtilsTexture
     }
     public static bool ReadTexture( string texturePath, out Texture2D texture )
     {
-        IOUtils.ReadBinaryFile( texturePath );
         byte[] pixelsArray = IOUtils.ReadBinaryFile( texturePath );
 
         if (pixelsArray == null)
