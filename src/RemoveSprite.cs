@@ -11,10 +11,9 @@ public class RemoveSprite : MonoBehaviour
 	}
 	private void OnDestroy()
 	{
-		if (base.enabled)
+		if (enabled)
 		{
-			UI2DSprite[] componentsInChildren = base.GetComponentsInChildren<UI2DSprite>(true);
-			UI2DSprite[] sprites = componentsInChildren;
+			UI2DSprite[] sprites = GetComponentsInChildren<UI2DSprite>(true);
 			for (int i = 0; i < sprites.Length; i++)
 			{
 				UI2DSprite sprite = sprites[i];

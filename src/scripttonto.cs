@@ -13,8 +13,6 @@ public class scripttonto : MonoBehaviour {
 	
 	void OnDestroy() {
 						Debug.Log("                                          LA MADRE SE HA DESTRUIDO");
-                        int temporal=0;
-                        temporal=temporal+1;
 						
 
     }
