@@ -346,8 +346,7 @@ public class UIManager : MonoBehaviour {
 		}
 	}
 
-		int num = Application.loadedLevel;
-		switch (num) {
+		switch (Application.loadedLevel) {
 		case 0:
 			{
 				break;
@@ -703,7 +702,6 @@ public class UIManager : MonoBehaviour {
 	public static void destroyLoading() 
 	{
 		GameObject loadingObject = GameObject.Find("loading");
-		GameObject UIRootObject = GameObject.Find ("UI Root");
 		
 		Destroy(loadingObject);
 	}
@@ -855,40 +853,40 @@ public class UIManager : MonoBehaviour {
 	}
 	
 	public void setCarpetaPhoto() {
-		GameObject obj1;
-		GameObject obj2;
+		GameObject field1;
+		GameObject field2;
 		
 		if(Application.loadedLevel != 7) {
-			obj1 = transform.FindChild ("capeta_Nombres").FindChild("carpeta").FindChild("Field1").gameObject;
-			obj2 = transform.FindChild ("capeta_Nombres").FindChild("carpeta").FindChild("Field2").gameObject;
+			field1 = transform.FindChild ("capeta_Nombres").FindChild("carpeta").FindChild("Field1").gameObject;
+			field2 = transform.FindChild ("capeta_Nombres").FindChild("carpeta").FindChild("Field2").gameObject;
 		} else { //VERSION FOTO = 7;
-			obj1 = GameObject.Find("Field1");
-			obj2 = GameObject.Find("Field2");
+			field1 = GameObject.Find("Field1");
+			field2 = GameObject.Find("Field2");
 		}
 		
 		
 		
 		if(!isNina1) {
-			replaceSpriteInChildren(obj1, "ninia","ninio","Sprites/carpeta/",true);
+			replaceSpriteInChildren(field1, "ninia","ninio","Sprites/carpeta/",true);
 		}
-		if(isNina2 && obj2 != null && isTwin) {	
-			replaceSpriteInChildren(obj2, "ninio","ninia","Sprites/carpeta/",true);
+		if(isNina2 && field2 != null && isTwin) {	
+			replaceSpriteInChildren(field2, "ninio","ninia","Sprites/carpeta/",true);
 		}
 		
 		if (selectedMom == "Negra") {
 			
-			replaceSpriteInChildren(obj1, "rubio", "negro", "Sprites/carpeta/", true);
+			replaceSpriteInChildren(field1, "rubio", "negro", "Sprites/carpeta/", true);
 			
-			if(obj2 != null && isTwin) {
-				replaceSpriteInChildren(obj2, "rubio", "negro", "Sprites/carpeta/", true);
+			if(field2 != null && isTwin) {
+				replaceSpriteInChildren(field2, "rubio", "negro", "Sprites/carpeta/", true);
 			}
 			
 		} else if (selectedMom == "Pelirroja") {
 			
-			replaceSpriteInChildren(obj1, "rubio", "pelirrojo", "Sprites/carpeta/", true);
+			replaceSpriteInChildren(field1, "rubio", "pelirrojo", "Sprites/carpeta/", true);
 			
-			if(obj2 != null && isTwin) {
-				replaceSpriteInChildren(obj2, "rubio", "pelirrojo", "Sprites/carpeta/", true);
+			if(field2 != null && isTwin) {
+				replaceSpriteInChildren(field2, "rubio", "pelirrojo", "Sprites/carpeta/", true);
 			}
 		}
 	}
