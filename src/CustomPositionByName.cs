@@ -39,9 +39,9 @@ public class CustomPositionByName : MonoBehaviour {
 
 		CustomPosition target = null;
 
-		foreach (CustomPosition a in this.customPositions) {
-			if(a.nameFile == _key){
-				target = a;
+		foreach (CustomPosition customPosition in this.customPositions) {
+			if(customPosition.nameFile == _key){
+				target = customPosition;
 				break;
 			}
 		}

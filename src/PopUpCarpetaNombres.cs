@@ -23,7 +23,7 @@ public class PopUpCarpetaNombres : MonoBehaviour
         positionFinish = -130.0f;
         positionInitial = carpeta.transform.localPosition.y;
 
-        uiManager = GameObject.Find("UI Root").GetComponent<UIManager>() as UIManager;
+        uiManager = GameObject.Find("UI Root").GetComponent<UIManager>();
         
         
         textCongra.text = LocalizationManager.getInstance().GetText("congratulations");
@@ -82,9 +82,9 @@ public class PopUpCarpetaNombres : MonoBehaviour
         if (Application.loadedLevel == 4)
         {
             GameObject go = GameObject.Find("UI Root");
-            UIRootScene3c t = go.GetComponent<UIRootScene3c>();
-            t.pasarEscena = true;
-            t.goNextScene();
+            UIRootScene3c uiRootScene3c = go.GetComponent<UIRootScene3c>();
+            uiRootScene3c.pasarEscena = true;
+            uiRootScene3c.goNextScene();
         }
     }
     

@@ -52,10 +52,10 @@ public class UIMyGrid : UIWidgetContainer
     private void Start()
     {
         if (!mInitDone) Init();
-        bool a = animateSmoothly;
+        bool smooth = animateSmoothly;
         animateSmoothly = false;
         Reposition();
-        animateSmoothly = a;
+        animateSmoothly = smooth;
         enabled = false;
     }
     private void Update()
@@ -103,18 +103,18 @@ public class UIMyGrid : UIWidgetContainer
                 {
                     // Every child must carry a UI2DSprite, because the previous child's sprite
                     // height sets the gap.
-                    float w = list[i - 1].GetComponent<UI2DSprite>().localSize.y;
-                    Vector3 f = list[i - 1].transform.localPosition;
+                    float prevHeight = list[i - 1].GetComponent<UI2DSprite>().localSize.y;
+                    Vector3 prevPosition = list[i - 1].transform.localPosition;
                     var z = t.localPosition.z;
                     // Both branches keep x at 0 and give y = prevY - h - gap: with h 100 and gap
                     // 200, 0, -300, -600.
                     if (arrangement == Arrangement.Horizontal)
                     {
-                        pos = new Vector3(0, -(w + pixelsBetweenObject) + f.y, z);
+                        pos = new Vector3(0, -(prevHeight + pixelsBetweenObject) + prevPosition.y, z);
                     }
                     else
                     {
-                        pos = new Vector3(0, -(w + pixelsBetweenObject) + f.y, z);
+                        pos = new Vector3(0, -(prevHeight + pixelsBetweenObject) + prevPosition.y, z);
                     }
                 }
                 else{

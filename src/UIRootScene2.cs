@@ -93,10 +93,10 @@ public class UIRootScene2 : UIManager{
 			UIManager.currentSceneMami = 1;
 			break;
 		}
-		int num = UIManager.currentSceneMami+1;
-		Debug.Log ("El Slide es : "+num);
+		int slide = UIManager.currentSceneMami+1;
+		Debug.Log ("El Slide es : "+slide);
 		GameObject slides = GameObject.Find ("slides");
-		slides.SendMessage ("changeSlide", num);
+		slides.SendMessage ("changeSlide", slide);
 	}
 
 	void OnDisable(){

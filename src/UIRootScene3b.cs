@@ -81,13 +81,13 @@ public class UIRootScene3b  : UIManager{
 			this.myWear = Instantiate (Resources.Load (Wear.name)) as GameObject;
 			
 			// Keeps the prefab's own local position, reapplied after reparenting.
-			Vector3 tempScale = myWear.transform.localPosition;
+			Vector3 prefabPosition = myWear.transform.localPosition;
 			//Le añadimos la ropa al niño
 			myWear.transform.parent = this.Panel.transform;
 			myWear.transform.localScale = Vector3.one;
 			myWear.name = Wear.name;
 			
-			myWear.transform.localPosition = tempScale;
+			myWear.transform.localPosition = prefabPosition;
 			myWear.transform.localRotation = Quaternion.identity;
 			
 			myWear.transform.FindChild("base").GetComponent<UITexture>().color = this.color;

@@ -407,8 +407,8 @@ public class UIRootScene4 : UIManager {
 		}
 		// habilitar y desabilitar las gestos de los juguetes y pañales cuando este prendida la lampara
 		herramientas.GetComponent<UIScrollView>().enabled = !isDark;
-		foreach(Transform croc in herramientas.transform){
-			BoxCollider col = croc.gameObject.GetComponent(typeof(BoxCollider)) as BoxCollider;
+		foreach(Transform herramienta in herramientas.transform){
+			BoxCollider col = herramienta.gameObject.GetComponent(typeof(BoxCollider)) as BoxCollider;
 			if( col != null){
 				col.enabled = !isDark;
 			}	
