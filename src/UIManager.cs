@@ -98,7 +98,7 @@ public class UIManager : MonoBehaviour {
 		int lastScene = Application.loadedLevel;
 		Singleton.GetInstance().prevScene = lastScene;
 		
-		if(lastScene == 5){
+		if(lastScene == ScenesConstants.SCENE_BABY_CARE){
 			currentSceneCunitaBabyLoaded = currentSceneCunitaBaby;
 		}
 		
@@ -106,47 +106,47 @@ public class UIManager : MonoBehaviour {
 		{
 		case "cuidados":
 		{
-			nextScene = 2;
+			nextScene = ScenesConstants.SCENE_MOMMY_MEDICAL_CARE;
 			currentSceneMami = 0;
 			break;
 		}
 		case "actividades":
 		{
-			nextScene = 3;
+			nextScene = ScenesConstants.SCENE_ACTIVITIES_MOMMY;
 			break;
 		}
 		case "vestir1":
 		{
-			nextScene = 4;
+			nextScene = ScenesConstants.SCENE_MATERNITY_DRESS_UP;
 			break;
 		}
 		case "cocina":
 		{
-			nextScene = 5;
-			currentSceneCunitaBaby = 1;
+			nextScene = ScenesConstants.SCENE_BABY_CARE;
+			currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_KITCHEN;
 			break;
 		}
 		case "cuarto":
 		{
-			nextScene = 5;
-			currentSceneCunitaBaby = 2;	
+			nextScene = ScenesConstants.SCENE_BABY_CARE;
+			currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_ROOM;	
 			break;
 		}
 		case "bano":
 		{
-			nextScene = 5;
-			currentSceneCunitaBaby = 3;	
+			nextScene = ScenesConstants.SCENE_BABY_CARE;
+			currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_BATH;	
 			break;
 		}
 		case "vestir2":
 		{
-			nextScene = 6;
+			nextScene = ScenesConstants.SCENE_DRESS_UP;
 			
 			break;
 		}
 		case "final":
 		{
-			nextScene = 7;
+			nextScene = ScenesConstants.SCENE_BABY_SHOWER;
 			break;
 		}
 		}
@@ -164,7 +164,7 @@ public class UIManager : MonoBehaviour {
 		if(lastScene != nextScene){
 			PasarScene();
 		}else{
-			if(lastScene == 5)
+			if(lastScene == ScenesConstants.SCENE_BABY_CARE)
 			{
 				if(currentSceneCunitaBabyLoaded == currentSceneCunitaBaby)
 				{
@@ -196,9 +196,9 @@ public class UIManager : MonoBehaviour {
 	
 	public void goNextSceneB(){
 		int lastScene = Application.loadedLevel;
-		if(lastScene == 5)
+		if(lastScene == ScenesConstants.SCENE_BABY_CARE)
 		{
-			if(currentSceneCunitaBaby < 3)
+			if(currentSceneCunitaBaby < ScenesConstants.SUBSCENE_BABY_CARE_BATH)
 			{
 				currentSceneCunitaBaby ++;			
 				UIRootScene4 roote = gameObject.GetComponent <UIRootScene4>();
@@ -210,7 +210,7 @@ public class UIManager : MonoBehaviour {
 				goNextScene();
 			}
 		}
-		else if(lastScene == 2)
+		else if(lastScene == ScenesConstants.SCENE_MOMMY_MEDICAL_CARE)
 		{
 			
 			if(currentSceneMami < 1)
@@ -234,9 +234,9 @@ public class UIManager : MonoBehaviour {
 	
 	
 	public void goNextScene(){
-		if(Application.loadedLevel == 4)
+		if(Application.loadedLevel == ScenesConstants.SCENE_MATERNITY_DRESS_UP)
 		{
-			currentSceneCunitaBaby = 1;
+			currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_KITCHEN;
 		}
 		
 		UIManager.showLodingView();
@@ -255,9 +255,9 @@ public class UIManager : MonoBehaviour {
 	
 	public void goPrevSceneB(){
 		int lastScene = Application.loadedLevel;
-		if(lastScene == 5)
+		if(lastScene == ScenesConstants.SCENE_BABY_CARE)
 		{
-			if(currentSceneCunitaBaby > 1)
+			if(currentSceneCunitaBaby > ScenesConstants.SUBSCENE_BABY_CARE_KITCHEN)
 			{
 				currentSceneCunitaBaby --;
 				
@@ -270,7 +270,7 @@ public class UIManager : MonoBehaviour {
 				goPrevScene();
 			}
 		}
-		else if(lastScene == 2)
+		else if(lastScene == ScenesConstants.SCENE_MOMMY_MEDICAL_CARE)
 		{
 			
 			if(currentSceneMami > 0)
@@ -295,7 +295,7 @@ public class UIManager : MonoBehaviour {
 		
 		UIManager.showLodingView();
 		
-		if(Application.loadedLevel != 7){
+		if(Application.loadedLevel != ScenesConstants.SCENE_BABY_SHOWER){
 			Singleton.GetInstance().isPrev = true;	
 		}
 		int lastScene = Application.loadedLevel;
@@ -316,7 +316,7 @@ public class UIManager : MonoBehaviour {
 
 		finishedPrevScene();
 		
-		Application.LoadLevel(3);
+		Application.LoadLevel(ScenesConstants.SCENE_ACTIVITIES_MOMMY);
 	}
 	#endregion
 	public void startedScene() {
@@ -327,7 +327,7 @@ public class UIManager : MonoBehaviour {
 		ads.checkAdsIntersital (Application.loadedLevel);
 
 
-		if (Application.loadedLevel == 1) {
+		if (Application.loadedLevel == ScenesConstants.SCENE_HOME) {
 		AnalyticsManager.GetInstance().TrackPlayInScene (AnalyticsCharacterType.HOME);
 		} else {
 			switch (UIManager.selectedMom) {
@@ -347,11 +347,11 @@ public class UIManager : MonoBehaviour {
 	}
 
 		switch (Application.loadedLevel) {
-		case 0:
+		case ScenesConstants.SCENE_SPLASH:
 			{
 				break;
 			}
-		case 1:
+		case ScenesConstants.SCENE_HOME:
 			{
 				if (!isFirstTime) {
 					
@@ -365,35 +365,35 @@ public class UIManager : MonoBehaviour {
 				
 				break;
 			}
-		case 2:
+		case ScenesConstants.SCENE_MOMMY_MEDICAL_CARE:
 			{
 				prepareMom ("_scn2");
 				StartCoroutine ("prepareBabes");
 				break;
 			}
-		case 3:
+		case ScenesConstants.SCENE_ACTIVITIES_MOMMY:
 			{
 				prepareMom ("_scn2");
 				
 				currentSceneMami = 1;
 				break;
 			}
-		case 4:
+		case ScenesConstants.SCENE_MATERNITY_DRESS_UP:
 			{
 				prepareMom (string.Empty);
-				currentSceneCunitaBaby = 1;
+				currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_KITCHEN;
 				break;
 			}
-		case 5:
+		case ScenesConstants.SCENE_BABY_CARE:
 			{
 				StartCoroutine ("prepareBabes");
 				Mom = null;
 				break;
 			}
-		case 6:
+		case ScenesConstants.SCENE_DRESS_UP:
 			{	
 				
-				currentSceneCunitaBaby = 3;
+				currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_BATH;
 				
 				Mom = GameObject.FindWithTag ("Madre");
 				
@@ -410,7 +410,7 @@ public class UIManager : MonoBehaviour {
 				StartCoroutine ("prepareBabes");
 				break;
 			}
-		case 7:
+		case ScenesConstants.SCENE_BABY_SHOWER:
 			{
 				Mom = GameObject.FindWithTag ("Madre");
 				
@@ -422,7 +422,7 @@ public class UIManager : MonoBehaviour {
 				StartCoroutine ("prepareBabes");
 				break;
 			}
-		case 8:
+		case ScenesConstants.SCENE_KNIT:
 		{
 			changeSpritesOvillo ();
 			break;
@@ -476,7 +476,7 @@ public class UIManager : MonoBehaviour {
 				if(!isTwin) {
 					Debug.Log("EL OBJETO DESTRUIDO ES :" + gameObject.name);
 					Destroy(Babe2);
-					if(Application.loadedLevel == 5) {
+					if(Application.loadedLevel == ScenesConstants.SCENE_BABY_CARE) {
 						Vector3 position = Babe1.transform.localPosition;
 						position.x = 0;
 						Babe1.transform.localPosition = position;
@@ -586,13 +586,13 @@ public class UIManager : MonoBehaviour {
 	}
 	
 	public void finishedNextScene() {
-		if (Application.loadedLevel == 6 && Mom != null) {
+		if (Application.loadedLevel == ScenesConstants.SCENE_DRESS_UP && Mom != null) {
 			Mom.transform.parent = null;
 		}
 	}
 	
 	public void finishedPrevScene() {
-		if (Application.loadedLevel == 7 && Mom != null) {
+		if (Application.loadedLevel == ScenesConstants.SCENE_BABY_SHOWER && Mom != null) {
 			Mom.transform.parent = null;
 			Mom.GetComponent <UIAnchor>().uiCamera = MainCamera;
 		}
@@ -856,7 +856,7 @@ public class UIManager : MonoBehaviour {
 		GameObject field1;
 		GameObject field2;
 		
-		if(Application.loadedLevel != 7) {
+		if(Application.loadedLevel != ScenesConstants.SCENE_BABY_SHOWER) {
 			field1 = transform.FindChild ("capeta_Nombres").FindChild("carpeta").FindChild("Field1").gameObject;
 			field2 = transform.FindChild ("capeta_Nombres").FindChild("carpeta").FindChild("Field2").gameObject;
 		} else { //VERSION FOTO = 7;
@@ -932,9 +932,9 @@ public class UIManager : MonoBehaviour {
 	private void checkMothersDestruction (int currentScene, int nextScene)
 	{
 		if (currentScene != nextScene) {
-			if (currentScene == 6 && nextScene != 7) {
+			if (currentScene == ScenesConstants.SCENE_DRESS_UP && nextScene != ScenesConstants.SCENE_BABY_SHOWER) {
 				unloadAllMothers ();
-			} else if (currentScene == 7 && nextScene != 6) {
+			} else if (currentScene == ScenesConstants.SCENE_BABY_SHOWER && nextScene != ScenesConstants.SCENE_DRESS_UP) {
 				unloadAllMothers ();
 			}
 			
