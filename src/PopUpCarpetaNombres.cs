@@ -79,7 +79,7 @@ public class PopUpCarpetaNombres : MonoBehaviour
        }
         uiManager.setNames(field1.GetComponent<NameLabel>().emailField.text,text2);
         // In scene 4, closing the pop-up also moves on to the next scene.
-        if (Application.loadedLevel == 4)
+        if (Application.loadedLevel == ScenesConstants.SCENE_MATERNITY_DRESS_UP)
         {
             GameObject go = GameObject.Find("UI Root");
             UIRootScene3c uiRootScene3c = go.GetComponent<UIRootScene3c>();

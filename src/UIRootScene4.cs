@@ -447,22 +447,22 @@ public class UIRootScene4 : UIManager {
 				case "cocina":
 					// Rearranging only when the page actually changes avoids restarting the slide
 					// tweens and slide indicator for the room already shown.
-					if(currentSceneCunitaBaby != 1){
-						currentSceneCunitaBaby = 1;
+					if(currentSceneCunitaBaby != ScenesConstants.SUBSCENE_BABY_CARE_KITCHEN){
+						currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_KITCHEN;
 						
 						ajustarPosicionConFlechas();
 					}
 					break;
 				case "cuarto":
-					if(currentSceneCunitaBaby != 2){
-						currentSceneCunitaBaby = 2;
+					if(currentSceneCunitaBaby != ScenesConstants.SUBSCENE_BABY_CARE_ROOM){
+						currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_ROOM;
 						
 						ajustarPosicionConFlechas();
 					}
 					break;
 				case "bano":
-					if(currentSceneCunitaBaby != 3){
-						currentSceneCunitaBaby = 3;
+					if(currentSceneCunitaBaby != ScenesConstants.SUBSCENE_BABY_CARE_BATH){
+						currentSceneCunitaBaby = ScenesConstants.SUBSCENE_BABY_CARE_BATH;
 						
 						ajustarPosicionConFlechas();
 					}

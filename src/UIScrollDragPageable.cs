@@ -30,7 +30,7 @@ public class UIScrollDragPageable : UIDragScrollView {
 		width = 1500;
 		currentPage = 1;
 		uiRoot = GameObject.Find("UI Root");
-		if(Application.loadedLevel==2){
+		if(Application.loadedLevel==ScenesConstants.SCENE_MOMMY_MEDICAL_CARE){
 		uirootscene2 = uiRoot.GetComponent<UIRootScene2>();
 		}
 		slides = GameObject.Find("slides");
@@ -84,7 +84,7 @@ public class UIScrollDragPageable : UIDragScrollView {
 				UIManager.currentSceneCunitaBaby = currentPage;
 				// The mother scene stores a 0-based page, while the other stored value is 1-based.
 				UIManager.currentSceneMami = currentPage-1;
-				if(Application.loadedLevel==2){
+				if(Application.loadedLevel==ScenesConstants.SCENE_MOMMY_MEDICAL_CARE){
 					uirootscene2.setStatusCamera(0);
 					uirootscene2.hideAll();				
 				}
@@ -97,7 +97,7 @@ public class UIScrollDragPageable : UIDragScrollView {
 				currentPage--;
 				UIManager.currentSceneCunitaBaby = currentPage;
 				UIManager.currentSceneMami = currentPage-1;
-				if(Application.loadedLevel==2){
+				if(Application.loadedLevel==ScenesConstants.SCENE_MOMMY_MEDICAL_CARE){
 					uirootscene2.setStatusCamera(0);
 					uirootscene2.hideAll();
 				}

@@ -17,7 +17,7 @@ public class managerSlides : MonoBehaviour
     {
         // In scene index 5 the page argument is ignored and UIManager.currentSceneCunitaBaby is
         // used.
-        if (Application.loadedLevel == 5)
+        if (Application.loadedLevel == ScenesConstants.SCENE_BABY_CARE)
         {
             page = UIManager.currentSceneCunitaBaby;
         }
