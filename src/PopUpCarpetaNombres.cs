@@ -23,7 +23,7 @@ public class PopUpCarpetaNombres : MonoBehaviour
         positionFinish = -130.0f;
         positionInitial = carpeta.transform.localPosition.y;
 
-        uiManager = GameObject.Find("UI Root").GetComponent<UIManager>() as UIManager;
+        uiManager = GameObject.Find("UI Root").GetComponent<UIManager>();
         
         
         textCongra.text = LocalizationManager.getInstance().GetText("congratulations");
@@ -79,12 +79,12 @@ public class PopUpCarpetaNombres : MonoBehaviour
        }
         uiManager.setNames(field1.GetComponent<NameLabel>().emailField.text,text2);
         // In scene 4, closing the pop-up also moves on to the next scene.
-        if (Application.loadedLevel == 4)
+        if (Application.loadedLevel == ScenesConstants.SCENE_MATERNITY_DRESS_UP)
         {
             GameObject go = GameObject.Find("UI Root");
-            UIRootScene3c t = go.GetComponent<UIRootScene3c>();
-            t.pasarEscena = true;
-            t.goNextScene();
+            UIRootScene3c uiRootScene3c = go.GetComponent<UIRootScene3c>();
+            uiRootScene3c.pasarEscena = true;
+            uiRootScene3c.goNextScene();
         }
     }
     
