@@ -37,7 +37,7 @@ public class MenuItemDraggable : UIDragDropItem
 		boxCollider = this.gameObject.GetComponent<BoxCollider>();
 
         // The body stays kinematic while resting in the menu. Physics only runs during a drag.
-        base.rigidbody.isKinematic = true;
+        this.rigidbody.isKinematic = true;
 
 		analyticsIS = this.gameObject.GetComponent<AnalyticsItemSelectable>();
 		analyticsEC = this.gameObject.GetComponent<AnalyticsExcluyentChecker>();
@@ -66,21 +66,21 @@ public class MenuItemDraggable : UIDragDropItem
 			{
 				bascula.GetComponent<Animator>().Play("HideNow");
 				GameObject go = GameObject.Find("m_bascula(Clone)");
-				basculaScript = go.GetComponent<BasculaDraggable>() as BasculaDraggable;
+				basculaScript = go.GetComponent<BasculaDraggable>();
 				basculaScript.ActivarBascula();
 			}
 			else if(this.transform.name == "m_ecografo(Clone)")
 			{
 				ecografo.GetComponent<Animator>().Play("HideNow");
 				GameObject go = GameObject.Find("m_ecografo(Clone)");
-				ecografiaScript = go.GetComponent<EcografiaDraggable>() as EcografiaDraggable;
+				ecografiaScript = go.GetComponent<EcografiaDraggable>();
 				ecografiaScript.ActivarEcografo();
 			}
 			else if(this.transform.name == "m_tensiometro(Clone)")
 			{
 				tensiometro.GetComponent<Animator>().Play("HideNow");
 				GameObject go = GameObject.Find("m_tensiometro(Clone)");
-				tensiometroScript = go.GetComponent<TensiometroDraggable>() as TensiometroDraggable;
+				tensiometroScript = go.GetComponent<TensiometroDraggable>();
 				tensiometroScript.ActivarTensiometro();
 			}
         }
