@@ -56,7 +56,7 @@ public class MenuItemDraggable : UIDragDropItem
 
         // In scene 2, device clones hide their menu icon and activate their own script. These Find
         // calls depend on the exact "(Clone)" names.
-        if(Application.loadedLevel == 2)
+        if(Application.loadedLevel == ScenesConstants.SCENE_MOMMY_MEDICAL_CARE)
         {
 	        bascula = GameObject.Find("m_bascula");
 			ecografo = GameObject.Find("m_ecografo");
