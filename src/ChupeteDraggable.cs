@@ -7,7 +7,7 @@ public class ChupeteDraggable : MenuItemDraggable {
 
 	protected override void Start () {
 
-        this.myGameObject = base.gameObject;
+        this.myGameObject = this.gameObject;
         this.myUI2DSprite = this.myGameObject.GetComponent<UI2DSprite> ();
 
         base.Start ();

@@ -14,7 +14,7 @@ public class TensiometroDraggable: MenuItemDraggable
         uiRoot2 = uiRoot.GetComponent<UIRootScene2>();
         tensiometro = GameObject.Find("m_tensiometro");
 
-        myGameObject = base.gameObject;
+        myGameObject = gameObject;
         myUI2DSprite = myGameObject.GetComponent<UI2DSprite>();
         base.Start();
     }
