@@ -77,8 +77,8 @@ public class AlimentoDragMenu : UIDragDropItem {
 
 		UI2DSprite foodSprite = food.GetComponent<UI2DSprite> ();
 		// The cup version of the sprite must share the menu sprite's name under Sprites/batidora.
-		Sprite mySprite = Resources.Load<Sprite>("Sprites/batidora/"+this.mySprite.sprite2D.name) as Sprite;
-		foodSprite.sprite2D = mySprite;
+		Sprite vasoSprite = Resources.Load<Sprite>("Sprites/batidora/"+this.mySprite.sprite2D.name);
+		foodSprite.sprite2D = vasoSprite;
 
 		Vector3 tempLocalPosition = food.transform.localPosition;
 		// Scatters the food within 120 by 80 units around the cup's centre.
