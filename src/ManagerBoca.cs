@@ -16,7 +16,6 @@ public class ManagerBoca : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        string nombre = collision.gameObject.name;
         // A pacifier is accepted only when the baby has none. Its sprite is hidden until
         // showChupete clears the flag.
         if (collision.transform.CompareTag("chupete") && !this.animatorBebe.GetBool("darChupete"))
