@@ -1,11 +1,7 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ManagerBoteCrema : MonoBehaviour {
 
-
-    private static Dictionary<string, int> nt;
-    
 
 	// Use this for initialization
 	void Start () {
@@ -22,8 +18,7 @@ public class ManagerBoteCrema : MonoBehaviour {
     /// </summary>
     void OnCollisionExit(Collision collision)
     {
-        string dif = collision.gameObject.tag;
-        switch (dif)
+        switch (collision.gameObject.tag)
         {
             case "crema":
                 
