@@ -11,8 +11,8 @@ public class ManagerDucha : MonoBehaviour {
 	}
 	void OnCollisionEnter(Collision collision) {       
         
-        string nombre =   collision.gameObject.tag;
-        if (nombre == "suciedad")
+        string etiqueta =   collision.gameObject.tag;
+        if (etiqueta == "suciedad")
         {
             // Cleaning dirt makes a crying or angry baby smile.
             if (this.animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_negro_llora") || this.animatorBebe.GetCurrentAnimatorStateInfo(0).IsName("bebe_enfadado"))
@@ -22,13 +22,13 @@ public class ManagerDucha : MonoBehaviour {
             ManagerSuciedad suciedad = collision.gameObject.GetComponent<ManagerSuciedad>();
             suciedad.cleanSuciedad();                     
         }
-        else if (nombre == "agua")          
+        else if (etiqueta == "agua")          
         {
             
             ManagerAgua agua = collision.gameObject.GetComponent<ManagerAgua>();
             agua.mojar();
         }
-        else if (nombre == "jabon")
+        else if (etiqueta == "jabon")
         {                  
             Destroy(collision.gameObject);
         }

@@ -15,8 +15,8 @@ public class ManagerEsponja : MonoBehaviour {
     void OnTriggerEnter(Collider collision)
     {     
 
-        string nombre = collision.gameObject.tag;
-        if (nombre == "zonaJabonosa"){
+        string etiqueta = collision.gameObject.tag;
+        if (etiqueta == "zonaJabonosa"){
             Debug.Log("OnCollisionEnter zonaJabonosa");
             // Each soapy zone gets at most one soap child, centred on the zone.
             if (collision.gameObject.transform.childCount == 0)
@@ -25,7 +25,7 @@ public class ManagerEsponja : MonoBehaviour {
                 theJabon.transform.localPosition = Vector3.zero;
             }
         }
-       if(nombre=="suciedad")
+       if(etiqueta=="suciedad")
        {
             Debug.Log("OnCollisionEnter suciedad");
             // Unlike the shower, the sponge also calms the angry idle state.
