@@ -14,7 +14,7 @@ public class ManagerEcografo : UIDragDropItem
     private GameObject pensamiento;
 
     private bool isShowed;
-    private BoxCollider boxCollider2D;
+    private BoxCollider boxCollider;
 
     private BoxCollider ecografiaBC;
 
@@ -36,7 +36,7 @@ public class ManagerEcografo : UIDragDropItem
         ecografiaBC = GameObject.Find("UI Root").transform.FindChild("ecografia_collider_neutral").GetComponent<BoxCollider>();
 
         isShowed = false;
-        boxCollider2D = GetComponent<BoxCollider>();
+        boxCollider = GetComponent<BoxCollider>();
 
         isCollisioning = false;
 
@@ -83,8 +83,8 @@ public class ManagerEcografo : UIDragDropItem
         transform.parent = mParent;
         // Enlarges the collider to 100 by 100 during the drag so contact with the belly is easy to
         // make; release restores it to the sprite size.
-        boxCollider2D.size = new Vector2(100, 100);
-        boxCollider2D.enabled = true;
+        boxCollider.size = new Vector2(100, 100);
+        boxCollider.enabled = true;
     }
 
     protected override void OnDragDropMove(Vector3 delta)
@@ -107,7 +107,7 @@ public class ManagerEcografo : UIDragDropItem
         }
             
 
-        boxCollider2D.size = transform.GetComponent<UI2DSprite>().localSize;
+        boxCollider.size = transform.GetComponent<UI2DSprite>().localSize;
 
         base.OnDragDropRelease(surface);
     }
