@@ -1,10 +1,7 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ManagerPeine : MonoBehaviour
 {
-	private static Dictionary<string, int> nu;
-
 	/// <summary>
 	/// A comb touching any object tagged "pelo" tidies it one level.
 	/// </summary>

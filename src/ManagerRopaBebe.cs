@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 
@@ -391,7 +390,6 @@ public class ManagerRopaBebe : UIDragDropItem {
 	}
 	
 	
-	private static Dictionary<string, int> nx;
 	public struct Ropa{
 		public string vestido;
 		public string pantalon;

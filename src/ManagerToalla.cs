@@ -1,11 +1,9 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ManagerToalla : MonoBehaviour
 {
     private AudioSource AS;
     public string clipsRandom;
-    private static Dictionary<string, int> nv;
     #region Monobehaviour
     void Awake()
     {
