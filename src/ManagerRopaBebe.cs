@@ -386,7 +386,7 @@ public class ManagerRopaBebe : UIDragDropItem {
 	private Sprite loadSprite(string path, string nameSprite){
 		// Returns null when no sprite exists at that Resources path, which the release code uses
 		// to detect multi-layer items.
-		return  (Sprite)Resources.Load<Sprite>(path+nameSprite);
+		return  Resources.Load<Sprite>(path+nameSprite);
 	}
 	
 	

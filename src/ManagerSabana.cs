@@ -29,7 +29,7 @@ public class ManagerSabana : MonoBehaviour {
             Resources.UnloadAsset(sprite.sprite2D);
             Resources.UnloadAsset(sprite.mainTexture);
 
-            Sprite spr = Resources.Load<Sprite>("Sprites/sabanas/" + sabanaSelected) as Sprite;
+            Sprite spr = Resources.Load<Sprite>("Sprites/sabanas/" + sabanaSelected);
             sprite.sprite2D = spr;
         }
     }

@@ -13,7 +13,7 @@ public class ManagerSuciedad : MonoBehaviour {
         isShowing = false;
         suciedadSprite = gameObject.GetComponent<UI2DSprite>();
 
-        rootScene = GameObject.Find("UI Root").GetComponent<UIRootScene4>() as UIRootScene4;
+        rootScene = GameObject.Find("UI Root").GetComponent<UIRootScene4>();
     }
     // Use this for initialization
     void Start () {

@@ -29,7 +29,7 @@ public class ManagerSuelo : MonoBehaviour {
             Resources.UnloadAsset(sprite.sprite2D);
             Resources.UnloadAsset(sprite.mainTexture);
 
-            Sprite spr = Resources.Load<Sprite>("Sprites/suelos/" + sueloSelected) as Sprite;
+            Sprite spr = Resources.Load<Sprite>("Sprites/suelos/" + sueloSelected);
             sprite.sprite2D = spr;
         }
     }
