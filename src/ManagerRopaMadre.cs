@@ -165,7 +165,7 @@ public class ManagerRopaMadre : UIDragDropItem
 			
 			// The current dress layer-1 sprite; it is read before any clearing, so the pantalon
 			// and top branches see the outfit as it was.
-			Sprite spritePantalon = rootRopa.transform.FindChild(ropa.vestido+"_01").GetComponent<UI2DSprite>().sprite2D;
+			Sprite spriteVestido = rootRopa.transform.FindChild(ropa.vestido+"_01").GetComponent<UI2DSprite>().sprite2D;
 			
 			if(gameObjectZ01.activeSelf == false)
 			{
@@ -185,7 +185,7 @@ public class ManagerRopaMadre : UIDragDropItem
 			}
 			// Trousers over a dress: the dress is removed and a default top is put on so the
 			// figure is not left bare.
-			if(ropaSelected == ropa.pantalon && spritePantalon != null)
+			if(ropaSelected == ropa.pantalon && spriteVestido != null)
 			{
 				rootRopa.transform.FindChild(ropa.pantalon).GetComponent<UI2DSprite>().sprite2D = null;
 				rootRopa.transform.FindChild(ropa.vestido+"_01").GetComponent<UI2DSprite>().sprite2D = null;
@@ -204,7 +204,7 @@ public class ManagerRopaMadre : UIDragDropItem
 			}
 			// Top over a dress: the dress is removed and a default skirt goes in the pantalon
 			// slot.
-			if(ropaSelected == ropa.top && spritePantalon != null)
+			if(ropaSelected == ropa.top && spriteVestido != null)
 			{
 				rootRopa.transform.FindChild(ropa.vestido+"_01").GetComponent<UI2DSprite>().sprite2D = null;
 				rootRopa.transform.FindChild(ropa.vestido+"_02").GetComponent<UI2DSprite>().sprite2D = null;
@@ -252,12 +252,12 @@ public class ManagerRopaMadre : UIDragDropItem
 			}
 			
 			// The sparkle effect is parented to the new garment and destroyed after 2 seconds.
-			GameObject aux = Instantiate(Resources.Load("destello_scn5")) as GameObject;
-			aux.transform.parent = gameObjectZ01.transform;
-			aux.transform.localScale = Vector3.one;
-			aux.transform.localPosition = Vector3.zero;
+			GameObject destello = Instantiate(Resources.Load("destello_scn5")) as GameObject;
+			destello.transform.parent = gameObjectZ01.transform;
+			destello.transform.localScale = Vector3.one;
+			destello.transform.localPosition = Vector3.zero;
 			
-			DestroyObject(aux,2);
+			DestroyObject(destello,2);
 			
 			// The first successful drop also removes the dressing tutorial.
 			GameObject tutoDress = GameObject.Find("tutorial_dress");
