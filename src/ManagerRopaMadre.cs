@@ -325,13 +325,13 @@ public class ManagerRopaMadre : UIDragDropItem
 	public void resetAccesories()
 	{
 		GameObject rootRopa = GameObject.Find("ropa_madre");
-		if(Application.loadedLevel == 4)
+		if(Application.loadedLevel == ScenesConstants.SCENE_MATERNITY_DRESS_UP)
 		{
 			rootRopa.transform.FindChild(ropa.bolso+"_01").GetComponent<UI2DSprite>().sprite2D = null;
 			rootRopa.transform.FindChild(ropa.bolso+"_02").GetComponent<UI2DSprite>().sprite2D = null;
 			rootRopa.transform.FindChild(ropa.joya_abajoPulseras).GetComponent<UI2DSprite>().sprite2D = null;
 		}
-		else if(Application.loadedLevel == 6)
+		else if(Application.loadedLevel == ScenesConstants.SCENE_DRESS_UP)
 		{
 			rootRopa.transform.FindChild(ropa.bolso).GetComponent<UI2DSprite>().sprite2D = null;
 		}
