@@ -35,31 +35,31 @@ public class ManagerPlato : MonoBehaviour
         // Each full spoonful steps the plate's scale down one notch: above 1.2 goes to 1.2, then
         // 1, 0.8, 0.6, then 0.
         float scaleSize = comidaPlato.transform.localScale.x;
-        Vector3 da = Vector3.one;
+        Vector3 newScale = Vector3.one;
 
         if (scaleSize > 1.2f)
         {
-            da = new Vector3(1.2f, 1.2f, 0f);
+            newScale = new Vector3(1.2f, 1.2f, 0f);
         }
         else if (scaleSize > 1f)
         {
-            da = new Vector3(1f, 1f, 0f);
+            newScale = new Vector3(1f, 1f, 0f);
         }
         else if (scaleSize > 0.8f)
         {
-            da = new Vector3(0.8f, 0.8f, 0f);
+            newScale = new Vector3(0.8f, 0.8f, 0f);
         }
         else if (scaleSize > 0.6f)
         {
-            da = new Vector3(0.6f, 0.6f, 0f);
+            newScale = new Vector3(0.6f, 0.6f, 0f);
         }
         else
         {
-            da = Vector3.zero;
+            newScale = Vector3.zero;
             comidaPlato.GetComponent<BoxCollider>().enabled = false;
         }
 
-        comidaPlato.transform.localScale = da;
+        comidaPlato.transform.localScale = newScale;
     }
     #endregion
 }
