@@ -9,7 +9,7 @@ public class ManagerTensiometro : MonoBehaviour
     private int maxValue;
 
     private GameObject tensiometro;
-    private GameObject tensiometro1;
+    private GameObject menuTensiometro;
 
     private bool isAnimating;
 
@@ -22,7 +22,7 @@ public class ManagerTensiometro : MonoBehaviour
         clicks = 0;
         maxValue = 12;
         tensiometro = GameObject.Find("UI Root").transform.FindChild("tensiometro").gameObject;
-        tensiometro1 = GameObject.Find("m_tensiometro");
+        menuTensiometro = GameObject.Find("m_tensiometro");
         isVisible = false;
         isAnimating = false;
         analyticsEC = gameObject.GetComponent<AnalyticsExcluyentChecker>();
@@ -103,7 +103,7 @@ public class ManagerTensiometro : MonoBehaviour
         if (isVisible)
         {
             tensiometro.animation.Play("tensiometro_desaparecer");
-            tensiometro1.GetComponent<Animator>().Play("Appear");
+            menuTensiometro.GetComponent<Animator>().Play("Appear");
             isVisible = false;
         }
     }
