@@ -217,18 +217,18 @@ public class ManagerOvillo : MonoBehaviour {
 
 			path = path.Split (';') [0];
 			
-			int lenderArray = items.Split (',').Length;
-			AudioClip[] listClips = new AudioClip[lenderArray];
+			int numClips = items.Split (',').Length;
+			AudioClip[] listClips = new AudioClip[numClips];
 			
-			for (int i=0; i<lenderArray; i++) {
+			for (int i=0; i<numClips; i++) {
 				listClips [i] = Resources.Load (path + items.Split (',') [i]) as AudioClip;
 			}
 			
 			if (listClips.Length > 0) {
-				int num = Random.Range (0, listClips.Length);
+				int rndClip = Random.Range (0, listClips.Length);
 				
 				
-				this.AS.clip = listClips [num];
+				this.AS.clip = listClips [rndClip];
 				this.AS.Play ();
 				
 				
