@@ -164,7 +164,6 @@ public class ManagerMadre : MonoBehaviour
             goFiebre.transform.parent = padreFiebre.transform;
             goFiebre.transform.localScale = Vector3.one;
             goFiebre.transform.localPosition = Vector3.zero;
-            goFiebre.transform.localPosition = Vector3.zero;
 
             madreAnimator.SetBool("tieneFiebre", true);
 
