@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 
 
@@ -387,11 +386,10 @@ public class ManagerRopaBebe : UIDragDropItem {
 	private Sprite loadSprite(string path, string nameSprite){
 		// Returns null when no sprite exists at that Resources path, which the release code uses
 		// to detect multi-layer items.
-		return  (Sprite)Resources.Load<Sprite>(path+nameSprite);
+		return  Resources.Load<Sprite>(path+nameSprite);
 	}
 	
 	
-	private static Dictionary<string, int> nx;
 	public struct Ropa{
 		public string vestido;
 		public string pantalon;
