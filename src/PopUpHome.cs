@@ -78,7 +78,7 @@ public class PopUpHome : MonoBehaviour
 
 	protected virtual void touchConfirm()
 	{
-		Application.LoadLevel (1);
+		Application.LoadLevel (ScenesConstants.SCENE_HOME);
 	}
 
 	private void setText(string newText)

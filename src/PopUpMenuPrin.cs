@@ -77,7 +77,7 @@ public class PopUpMenuPrin : MonoBehaviour
 	
 	protected virtual void touchConfirm()
 	{
-		Application.LoadLevel (1);
+		Application.LoadLevel (ScenesConstants.SCENE_HOME);
 	}
 
 	private void setText(string newText)

@@ -61,7 +61,7 @@ public class UIRootScene2 : UIManager{
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			Debug.Log("Se ha pulsado la flecha");
 			UIManager.showLodingView();
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 
 		if (tutorialAvailable) {

@@ -31,7 +31,7 @@ public class UIRootScene3 : UIManager {
 			Debug.Log("Se ha pulsado la flecha");
 			
 			UIManager.showLodingView();
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 	}
 

@@ -36,7 +36,7 @@ public class UIRootScene3b  : UIManager{
 			Debug.Log("Se ha pulsado la flecha");
 			
 			UIManager.showLodingView();
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 	}
 	

@@ -175,7 +175,7 @@ public class UIRootScene4 : UIManager {
     		Debug.Log("Se ha pulsado la flecha");
 			UIManager.showLodingView();
 			// Escape shows the loading view and then returns to scene index 1.
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
         }
     }
 

@@ -51,7 +51,7 @@ public class UIRootScene5 : UIManager
 		{
 			Debug.Log("Se ha pulsado la flecha");
 			UIManager.showLodingView();
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 	}
 	

@@ -38,7 +38,7 @@ public class UIRootScene6 : UIManager
 		{
 			Debug.Log("Se ha pulsado la flecha");
 			UIManager.showLodingView();
-			Application.LoadLevel(1);
+			Application.LoadLevel(ScenesConstants.SCENE_HOME);
 		}
 		// The names are set again every frame.
 		setNamesFinalScene(text1, text2, textAnd);
