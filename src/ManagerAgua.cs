@@ -30,8 +30,8 @@ public class ManagerAgua : MonoBehaviour
         if (this.isShowing)
         {
             // Each call removes 0.25: 1, 0.75, 0.5, 0.25, 0. The fourth call hides the overlay.
-            float newAlpha = this.aguaSprite.alpha;
-            this.aguaSprite.alpha = newAlpha - 0.25f;
+            float currentAlpha = this.aguaSprite.alpha;
+            this.aguaSprite.alpha = currentAlpha - 0.25f;
             if (this.aguaSprite.alpha < 0.25f)
             {
                 this.aguaSprite.alpha = 0f;

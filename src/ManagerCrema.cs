@@ -35,26 +35,26 @@ public class ManagerCrema : MonoBehaviour
     }
     public void incrementAlpha()
     {
-        float newAlpha = this.cremaSprite.alpha;
+        float currentAlpha = this.cremaSprite.alpha;
         this.timeToChangeAlpha = 0f;
         // Each application adds 0.25 while alpha is below 1, reaching full after four.
-        if (newAlpha < 1f)
+        if (currentAlpha < 1f)
         {
-            this.cremaSprite.alpha = newAlpha + 0.25f;
+            this.cremaSprite.alpha = currentAlpha + 0.25f;
         }
 
     }
     public void decrementAlpha()
     {
         this.timeToChangeAlpha = 0f;
-        float newAlpha = this.cremaSprite.alpha;
+        float currentAlpha = this.cremaSprite.alpha;
         // Every 2 seconds 0.15 is removed. The hide check reads the alpha from before the
         // subtraction, so hiding happens one tick after it drops below 0.1.
-        if (newAlpha > 0f)
+        if (currentAlpha > 0f)
         {
-            this.cremaSprite.alpha = newAlpha - 0.15f;
+            this.cremaSprite.alpha = currentAlpha - 0.15f;
         }
-        if (newAlpha < 0.1f)
+        if (currentAlpha < 0.1f)
         {
             this.cremaSprite.alpha = 0f;
             this.isShowing = false;

@@ -86,8 +86,8 @@ public class ManagerEsponjaScene2 : UIDragDropItem
     {
         if (collision.transform.name == estrias.name)
         {
-            float newAlpha = spriteStrias.alpha;
-            spriteStrias.alpha = newAlpha - 0.1f;
+            float currentAlpha = spriteStrias.alpha;
+            spriteStrias.alpha = currentAlpha - 0.1f;
 
             // The sparkles play once, on the first hit that brings alpha to zero or below; every
             // other hit plays the rubbing sound, hits after that included.
